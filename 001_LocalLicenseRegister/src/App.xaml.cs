@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace LocalLicenseRegister
+{
+    public partial class App : Application
+    {
+    }
+}

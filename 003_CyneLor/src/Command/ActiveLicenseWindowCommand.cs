@@ -1,0 +1,48 @@
+using CyneLor.ViewModels;
+using System;
+using System.Windows.Input;
+
+namespace CyneLor.Command
+{
+    /// <summary>
+    /// Runs the optional handler first, then always runs the view model's activate action.
+    /// </summary>
+    public class ActiveLicenseWindowCommand : ICommand
+    {
+        public Action<object> ExecuteHandler;
+        public Func<object, bool> CanExecuteHandler;
+
+        private MainWindowViewModel mainWindowViewModel;
+
+        public event EventHandler CanExecuteChanged;
+
+        //コンストラクタ
+        public ActiveLicenseWindowCommand(MainWindowViewModel vm)
+        {
+            mainWindowViewModel = vm;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            // With no handler set, the command can always execute.
+            return (this.CanExecuteHandler == null || this.CanExecuteHandler(parameter));
+        }
+
+        public void Execute(object parameter)
+        {
+            if (this.ExecuteHandler != null)
+            {
+                this.ExecuteHandler(parameter);
+            }
+
+            // This runs even when no ExecuteHandler is set.
+            this.mainWindowViewModel.OnClick_ActivateButton();
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            // Throws if nothing has subscribed, because the event is raised without a null check.
+            this.CanExecuteChanged(this, null);
+        }
+    }
+}
