@@ -39,7 +39,7 @@ namespace CyneLor.Common.Core
 
 		/// <summary>ダイアログの選択情報</summary>
 
-		public enum DialogResult { None = 0, OK, Cancel, Yes, No };
+		public enum DialogResult { None = 0, OK, Cancel, Yes, No, Close };
 
 		public enum LicenseEnum 
 		{	

@@ -1,4 +1,5 @@
 using Microsoft.Xaml.Behaviors;
+using System;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,4 @@
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,6 @@
 using NLog;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.ViewModels;
 using Patagames.Pdf;
 using Patagames.Pdf.Enums;
@@ -301,11 +301,11 @@ namespace CyneLor.Model
         /// Method to determine the input path is file or directory
         /// </summary>
         /// <param name="path">The input path that needs to be determined whether it is file or directory. No default setting.</param>
-        /// <returns>PathType.File if input is a file, PathType.Directory if input is a directory, PathType.None if neither</returns>
+        /// <returns>PathType.File if input is a file, PathType.Directory if input is a directory, PathType.NotExists if neither</returns>
         public PathType GetPathType(string path)
         {
             if (string.IsNullOrEmpty(path))
-                return PathType.None;
+                return PathType.NotExists;
 
             // Check if it is directory and results determined
             if (Directory.Exists(path))
@@ -316,7 +316,7 @@ namespace CyneLor.Model
                 return PathType.File;
 
             //If file/folder is neither, return none
-            return PathType.None;
+            return PathType.NotExists;
         }
 
         /// <summary>

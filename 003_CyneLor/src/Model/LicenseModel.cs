@@ -4,7 +4,7 @@ using System;
 using System.Threading.Tasks;
 using NLog;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 
 public class LicenseModel : BindableBase
 {

@@ -4,7 +4,7 @@ using Patagames.Pdf.Enums;
 using Patagames.Pdf.Net;
 using Patagames.Pdf.Net.BasicTypes;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -114,7 +114,7 @@ namespace CyneLor.Model
 						{
 							RasterizeDocument(newDoc, tCnt, total, progress, dpi, format, jpgQuality);
 						}
-						if (saveType == SaveFileTypeName.pdf)
+						if (saveType == SaveFileTypeName.PDF)
 						{
 							// The zero-padding width comes from the number of ranges, so with 12
 							// ranges the names run prefix00.pdf, prefix01.pdf and so on.
@@ -132,15 +132,15 @@ namespace CyneLor.Model
 								// yields 1, 2, 4.
 								pageCnt += p;
 								string ext = ".jpg";
-								if (saveType == SaveFileTypeName.jpg)
+								if (saveType == SaveFileTypeName.JPG)
 								{
 									ext = ".jpg";
 								}
-								else if (saveType == SaveFileTypeName.png)
+								else if (saveType == SaveFileTypeName.PNG)
 								{
 									ext = ".png";
 								}
-								else if (saveType == SaveFileTypeName.bmp)
+								else if (saveType == SaveFileTypeName.BMP)
 								{
 									ext = ".bmp";
 								}
@@ -173,7 +173,7 @@ namespace CyneLor.Model
 		/// <param name="dpi"></param>
 		/// <param name="saveType"></param>
 		/// <param name="jpgQuality"></param>
-		public void SaveAsImage(PdfPage page, string savePath, int dpi = 300, SaveFileTypeName saveType = SaveFileTypeName.jpg, int jpgQuality = 70)
+		public void SaveAsImage(PdfPage page, string savePath, int dpi = 300, SaveFileTypeName saveType = SaveFileTypeName.JPG, int jpgQuality = 70)
 		{
 			var path = System.IO.Path.GetDirectoryName(savePath);
 			var name = System.IO.Path.GetFileNameWithoutExtension(savePath);
@@ -199,20 +199,20 @@ namespace CyneLor.Model
 					string ext;
 					switch (saveType)
 					{
-						case SaveFileTypeName.jpg: ext = "jpg"; break;
-						case SaveFileTypeName.png: ext = "png"; break;
-						case SaveFileTypeName.bmp: ext = "bmp"; break;
+						case SaveFileTypeName.JPG: ext = "jpg"; break;
+						case SaveFileTypeName.PNG: ext = "png"; break;
+						case SaveFileTypeName.BMP: ext = "bmp"; break;
 						default: ext = "png"; break;
 					}
 					switch (saveType)
 					{
-						case SaveFileTypeName.jpg:
+						case SaveFileTypeName.JPG:
 							SaveAsJpeg(img, savePath, jpgQuality);
 							break;
-						case SaveFileTypeName.png:
+						case SaveFileTypeName.PNG:
 							img.Save(savePath, ImageFormat.Png);
 							break;
-						case SaveFileTypeName.bmp:
+						case SaveFileTypeName.BMP:
 							img.Save(savePath, ImageFormat.Bmp);
 							break;
 					}
@@ -237,7 +237,7 @@ namespace CyneLor.Model
 			image.Save(outPath, jpegEncoder, encoderParams);
 		}
 
-		public void RasterizeDocument(PdfDocument newDoc, int processedPages, int totalPages, IProgress<int> progress, int dpi = 300, RasterImageFormat format = RasterImageFormat.Jpeg, int jpgQuality = 80)
+		public void RasterizeDocument(PdfDocument newDoc, int processedPages, int totalPages, IProgress<int> progress, int dpi = 300, RasterImageFormat format = RasterImageFormat.JPG, int jpgQuality = 80)
 		{
 			int pageCount = newDoc.Pages.Count;
 
@@ -257,7 +257,7 @@ namespace CyneLor.Model
 			}
 		}
 
-		public void RasterizePage(PdfDocument doc, int pageIndex, int dpi = 300, RasterImageFormat format = RasterImageFormat.Jpeg, int jpgQuality = 70)
+		public void RasterizePage(PdfDocument doc, int pageIndex, int dpi = 300, RasterImageFormat format = RasterImageFormat.JPG, int jpgQuality = 70)
 		{
 			PdfPage page = doc.Pages[pageIndex];
 
@@ -283,14 +283,14 @@ namespace CyneLor.Model
 				// 圧縮
 				switch (format)
 				{
-					case RasterImageFormat.Jpeg:
+					case RasterImageFormat.JPG:
 						img.EncodeAsJpeg(jpgQuality);
 						break;
-					case RasterImageFormat.Png:
-						// Tiff leaves the image in the library's default encoding.
+					case RasterImageFormat.PNG:
+						// BMP leaves the image in the library's default encoding.
 						img.EncodeAsPng(15);
 						break;
-					case RasterImageFormat.Tiff:
+					case RasterImageFormat.BMP:
 						break;
 				}
 
@@ -635,11 +635,11 @@ namespace CyneLor.Model
 		}
 
 		/// <summary>
-		/// r90 steps the enum down and r270 steps it up, wrapping between Normal and Rotate270.
+		/// Left steps the enum down and Right steps it up, wrapping between Normal and Rotate270.
 		/// </summary>
 		internal static PageRotate TransDegree(RotateFlip flip, PageRotate degree)
 		{
-			if (flip == RotateFlip.r90)
+			if (flip == RotateFlip.Left)
 			{
 				if (degree == PageRotate.Normal)
 				{
@@ -650,7 +650,7 @@ namespace CyneLor.Model
 					degree = degree - 1;
 				}
 			}
-			else if (flip == RotateFlip.r270)
+			else if (flip == RotateFlip.Right)
 			{
 				if (degree == PageRotate.Rotate270)
 				{

@@ -21,8 +21,8 @@ namespace CyneLor.Model
         /// </summary>
         internal static List<string> OpenTextFile()
         {
-            if (File.Exists(Common.MANAGELICENSE_INI))
-                return OpenTextFile(Common.MANAGELICENSE_INI);
+            if (File.Exists(Common.Core.Cmn.MANAGELICENSE_INI))
+                return OpenTextFile(Common.Core.Cmn.MANAGELICENSE_INI);
             else
                 return null;
         }

@@ -1,4 +1,4 @@
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Interface;
 using CyneLor.Views;
 using System;

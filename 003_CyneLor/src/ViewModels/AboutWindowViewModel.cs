@@ -1,6 +1,6 @@
 using CyneLor.Common.Command;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Interface;
 using CyneLor.Model;
 using CyneLor.Service;
@@ -195,7 +195,7 @@ namespace CyneLor.ViewModels
                     Cmn.Resource?["m_FailedUpdateCheck"]?.ToString()
                         ?? string.Empty);
             }
-            else if (ver == Require.NotRequired)
+            else if (ver == Require.NoNeed)
             {
                 var dlg = await MessageOK2DialogViewModel.OpenDialog(
                     Cmn.Resource?["m_UptoDate"]?.ToString()
@@ -214,7 +214,7 @@ namespace CyneLor.ViewModels
                     SoftwareUpdater.ExecDownload();
                 }
             }
-            else if (ver == Require.RequiredMajor)
+            else if (ver == Require.MajorVersionUp)
             {
                 var result = await MessageYesNo3DialogViewModel.OpenDialog(
                     Cmn.Resource?["m_MajorUpdateExist"]?.ToString()

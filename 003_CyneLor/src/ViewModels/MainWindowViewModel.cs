@@ -1,7 +1,7 @@
 using CyneLor.Behavior;
 using CyneLor.Common.Command;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Model;
 using NLog;
 using NLog.Config;
@@ -1004,7 +1004,7 @@ namespace CyneLor.ViewModels
                     return;
                 }
                 logger.Debug("OnClick_Left");
-                RotateOperation(RotateFlip.Rotate270FlipNone);
+                RotateOperation(RotateFlip.Left);
             }
             catch (Exception e)
             {
@@ -1021,7 +1021,7 @@ namespace CyneLor.ViewModels
                     return;
                 }
                 logger.Debug("OnClick_Right");
-                RotateOperation(RotateFlip.Rotate90FlipNone);
+                RotateOperation(RotateFlip.Right);
             }
             catch (Exception e)
             {

@@ -4,7 +4,7 @@ using System.Windows.Input;
 
 using CyneLor.Common.Command;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Interface;
 using CyneLor.Service;
 using CyneLor.Views;

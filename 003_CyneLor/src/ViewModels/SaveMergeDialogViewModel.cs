@@ -5,10 +5,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
 using CyneLor.Common.Command;
-using CyneLor.Common.Constant;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
-using CyneLor.Common.Linq;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Interface;
 using CyneLor.Model;
 using CyneLor.Service;
@@ -566,12 +564,12 @@ namespace CyneLor.ViewModels
             }
             fileFactory = new FileFactory();
             var pathType = fileFactory.GetPathType(MergePath);
-            // A path that does not exist yet reports Unknown and is accepted in both modes. An
+            // A path that does not exist yet reports NotExists and is accepted in both modes. An
             // existing path must match the mode: a folder for split, a file for merge.
             if (SaveParameter.splitSave)
             {
                 if (!(pathType == PathType.Directory
-                    || pathType == PathType.Unknown))
+                    || pathType == PathType.NotExists))
                 {
                     logger.Error("The path is not directory. {0}", MergePath);
                     await MessageOK2DialogViewModel.OpenDialog(
@@ -582,7 +580,7 @@ namespace CyneLor.ViewModels
             else
             {
                 if (!(pathType == PathType.File
-                    || pathType == PathType.Unknown))
+                    || pathType == PathType.NotExists))
                 {
                     logger.Error("The path is not file. {0}", MergePath);
                     await MessageOK2DialogViewModel.OpenDialog(

@@ -1,9 +1,7 @@
 using NLog;
 using CyneLor.Common.Command;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
-using CyneLor.Common.Core.PdfGenerator;
-using CyneLor.Common.Utils;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Interface;
 using CyneLor.Model;
 using CyneLor.Service;

@@ -1,6 +1,6 @@
 using CyneLor.Common.Command;
 using CyneLor.Common.Core;
-using CyneLor.Common.Core.Enums;
+using static CyneLor.Common.Core.Enums;
 using CyneLor.Service;
 using CyneLor.Views;
 using System;

@@ -5,7 +5,7 @@ namespace CyneLor.Common.Core
     /// <summary>
     /// 共通クラス
     /// </summary>
-    public class AppConstants
+    public class Cmn
     {
         /// <summary>NumberSpaceProductCode</summary>
         public static readonly string NSPCODE = "YOUR_NUMBERSPACE_PRODUCT_CODE";
