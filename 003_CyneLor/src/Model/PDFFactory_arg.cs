@@ -214,4 +214,81 @@ namespace CyneLor.Model
             };
         }
     }
+    /// <summary>
+    /// セキュリティ設定 (SecurityDialog の状態)。Set() で Security に反映し、PDFFactory が保存時に使う。
+    /// </summary>
+    public class SecurityModel : BindableBase
+    {
+        #region Model
+
+        private bool _Group1Enabled;
+        private bool _Group2Enabled;
+        private bool _SecurityChecked;
+        private bool _PrintChecked = true;
+        private bool _CommentChecked = true;
+        private bool _FormChecked = true;
+        private bool _AssemblyChecked = true;
+        private bool _ModifyChecked = true;
+        private bool _CopyChecked = true;
+        private bool _AccessibilityChecked = true;
+        private string _OpenPassword = string.Empty;
+        private string _EditPassword = string.Empty;
+        private SecurityItem _Security;
+        #endregion
+
+        #region Binding
+
+        public bool Group1Enabled { get { return _Group1Enabled; } set { SetProperty(ref _Group1Enabled, value); } }
+        public bool Group2Enabled { get { return _Group2Enabled; } set { SetProperty(ref _Group2Enabled, value); } }
+        public bool SecurityChecked { get { return _SecurityChecked; } set { SetProperty(ref _SecurityChecked, value); } }
+        public bool PrintChecked { get { return _PrintChecked; } set { SetProperty(ref _PrintChecked, value); } }
+        public bool CommentChecked { get { return _CommentChecked; } set { SetProperty(ref _CommentChecked, value); } }
+        public bool FormChecked { get { return _FormChecked; } set { SetProperty(ref _FormChecked, value); } }
+        public bool AssemblyChecked { get { return _AssemblyChecked; } set { SetProperty(ref _AssemblyChecked, value); } }
+        public bool ModifyChecked { get { return _ModifyChecked; } set { SetProperty(ref _ModifyChecked, value); } }
+        public bool CopyChecked { get { return _CopyChecked; } set { SetProperty(ref _CopyChecked, value); } }
+        public bool AccessibilityChecked { get { return _AccessibilityChecked; } set { SetProperty(ref _AccessibilityChecked, value); } }
+        public string OpenPassword { get { return _OpenPassword; } set { SetProperty(ref _OpenPassword, value); } }
+        public string EditPassword { get { return _EditPassword; } set { SetProperty(ref _EditPassword, value); } }
+        public SecurityItem Security { get { return _Security; } set { SetProperty(ref _Security, value); } }
+        #endregion
+
+        public SecurityModel()
+        {
+            Set();
+        }
+
+        public void Clear()
+        {
+            SecurityChecked = false;
+            Group1Enabled = false;
+            Group2Enabled = false;
+            OpenPassword = string.Empty;
+            EditPassword = string.Empty;
+            PrintChecked = CommentChecked = FormChecked = AssemblyChecked = true;
+            ModifyChecked = CopyChecked = AccessibilityChecked = true;
+            Set();
+        }
+
+        /// <summary>
+        /// Security は Set() を呼ぶまで更新されないスナップショット。
+        /// </summary>
+        public void Set()
+        {
+            Security = new SecurityItem
+            {
+                checkEnabled = SecurityChecked,
+                userPassword = OpenPassword,
+                ownerPassword = EditPassword,
+                group2Enabled = Group2Enabled,
+                print = PrintChecked,
+                modify = ModifyChecked,
+                comment = CommentChecked,
+                form = FormChecked,
+                assembly = AssemblyChecked,
+                copy = CopyChecked,
+                accessibility = AccessibilityChecked,
+            };
+        }
+    }
 }
