@@ -207,7 +207,7 @@ namespace CyneLor.ViewModels
                     Cmn.Resource?["m_UpdateExist"]?.ToString()
                         ?? string.Empty);
 
-                if (result == DialogResult.OK)
+                if (result == DialogResult.Yes)
                 {
                     // The About dialog is closed before the download starts.
                     CloseAction.Invoke();
@@ -220,7 +220,7 @@ namespace CyneLor.ViewModels
                     Cmn.Resource?["m_MajorUpdateExist"]?.ToString()
                         ?? string.Empty);
 
-                if (result == DialogResult.OK)
+                if (result == DialogResult.Yes)
                 {
                     CloseAction.Invoke();
                     WindowsOP.OpenWeb();

@@ -101,6 +101,7 @@ namespace CyneLor.ViewModels
 
 
         private readonly SaveMergeDialogViewModel SaveMergeDialogViewModel;
+        private readonly SaveSplitDialogViewModel SaveSplitDialogViewModel;
         private readonly MessageOK2DialogViewModel MessageOK2DialogViewModel;
         private readonly SecurityDialogViewModel SecurityDialogViewModel;
         private readonly LicenseDialogViewModel LicenseDialogViewModel;
@@ -446,6 +447,7 @@ namespace CyneLor.ViewModels
 
             OpenButtonClick = new DelegateCommand(() => OnOpen());
             MargeSaveButtonClick = new DelegateCommand(() => OnClickSave());
+            SplitSaveButtonClick = new DelegateCommand(() => OnClickSplitSave());
             PropertyButtonClick = new DelegateCommand(() => OnDocumentProperty());
             SecurityButtonClick = new DelegateCommand(() => OnSecurity());
             HelpButtonClick = new DelegateCommand(() => OnHelp());
@@ -479,6 +481,7 @@ namespace CyneLor.ViewModels
             PreviewKeyDownCommand = new RelayCommand<KeyEventArgs>(OnWindowPreviewKeyDown);
 
             this.SaveMergeDialogViewModel = new SaveMergeDialogViewModel();
+            this.SaveSplitDialogViewModel = new SaveSplitDialogViewModel();
             this.MessageOK2DialogViewModel = new MessageOK2DialogViewModel();
             this.LicenseDialogViewModel = new LicenseDialogViewModel();
             this.AboutWindowViewModel = new AboutWindowViewModel();
@@ -707,6 +710,28 @@ namespace CyneLor.ViewModels
                 // selected. Example: "C:\a\doc.pdf" gives "C:\a\doc_merged.pdf".
                 SaveMergeDialogViewModel.OpenSaveDialog(Path.Combine(Path.GetDirectoryName(savePath) ?? string.Empty, Path.GetFileNameWithoutExtension(savePath) + "_merged.pdf"), MainListModel.ToList(), PropertyModel.Property, SecurityModel.Security);
                 IsActivateSubWindow = false;
+            }
+            catch (Exception e)
+            {
+                logger.Error(e.Message + ":" + e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// 分割保存 (SaveSplitDialog)。既定の保存先は選択行 (なければ先頭行) のファイルのフォルダ。
+        /// </summary>
+        async public void OnClickSplitSave()
+        {
+            try
+            {
+                if (MainListModel.Count == 0)
+                {
+                    logger.Warn("OnClickSplitSave() No item.");
+                    await MessageOK2DialogViewModel.OpenDialog(Cmn.Resource?["m_NoItems"]?.ToString() ?? string.Empty);
+                    return;
+                }
+                string savePath = (SelectedItem ?? MainListModel[0]).FilePath;
+                SaveSplitDialogViewModel.OpenSaveSplitDialog(Path.GetDirectoryName(savePath) ?? string.Empty, MainListModel.ToList(), PropertyModel.Property, SecurityModel.Security);
             }
             catch (Exception e)
             {

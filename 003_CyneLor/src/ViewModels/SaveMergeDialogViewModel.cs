@@ -552,7 +552,7 @@ namespace CyneLor.ViewModels
             if (!Li.la)
             {
                 var result = await new FreeLicenseWarningDialogViewModel().OpenDialog();
-                if (result != DialogResult.Yes)
+                if (result != DialogResult.OK)
                 {
                     logger.Info("OnMergeSaveButtonClick() User canceled FREE license warning.");
                     return;

@@ -151,14 +151,14 @@ namespace CyneLor.ViewModels
         /// </summary>
         public async void OnSplitSaveButtonClick()
         {
-            // The warning is shown only when this flag is false. Any answer other than the right
-            // button ends the save before any file is written.
+            // The warning is shown only when this flag is false. Any answer other than OK ends
+            // the save before any file is written.
             if (!Li.la)
             {
                 FreeLicenseWarningDialogViewModel flDialog = new();
 
                 // Light version warning
-                if (await flDialog.OpenDialog() != DialogResult.RightButton)
+                if (await flDialog.OpenDialog() != DialogResult.OK)
                 {
                     logger.Info("OnSplitSaveButtonClick() User canceled FREE license warning.");
                     return;
@@ -262,7 +262,7 @@ namespace CyneLor.ViewModels
             try
             {
                 logger.Info("OnSplitSaveExec() Start to split.");
-                ProgressDialogViewModel.UIInitialSplit();
+                ProgressDialogViewModel.UIInitialSave();
                 // Cleared before the split starts so that a value left over from an earlier run is
                 // not seen by this one.
                 CancelToken.Token = false;
@@ -280,7 +280,7 @@ namespace CyneLor.ViewModels
                 Task<bool> PTask = ProgressDialogViewModel.OpenDialog();
 
                 // Split process
-                Task<bool> pdfTask = Task.Run(() => pdfFactory.DevidePDF(SplitPath, Prefix, _MainListModel, version, progress));
+                Task<bool> pdfTask = Task.Run(() => pdfFactory.DevidePDF(SplitPath, _MainListModel, version, 300, RasterImageFormat.JPG, 80, Prefix, 300, 70, SaveFileTypeName.PDF, progress));
 
                 // Either the split finishing or the progress dialog returning ends this wait. If
                 // the dialog returned first, reading pdfTask.Result below still blocks until the
@@ -293,7 +293,7 @@ namespace CyneLor.ViewModels
                 {
                     logger.Error("OnSplitSaveExec() Failed to split.");
 
-                    ProgressDialogViewModel.UIFailedSplit();
+                    ProgressDialogViewModel.UIFailedSave();
                     RequestCloseWithResult?.Invoke(DialogResult.Cancel); // Kill ProgressDialog.
 
                     // This return still runs the finally, so the buttons are enabled again.
@@ -303,7 +303,7 @@ namespace CyneLor.ViewModels
                 else
                 {
                     // Change the window
-                    ProgressDialogViewModel.UIFinishedSplit();
+                    ProgressDialogViewModel.UIFinishedSave();
 
                     // Open the output with the shell.
                     if (SaveParameter.openPdf && File.Exists(_SplitPath))
@@ -343,7 +343,7 @@ namespace CyneLor.ViewModels
                 // view is marked as failed, but no message dialog is shown.
                 logger.Error("OnSplitSaveExec() Failed to split. {0}", ex.Message);
 
-                ProgressDialogViewModel.UIFailedSplit();
+                ProgressDialogViewModel.UIFailedSave();
                 return false;
             }
             finally
