@@ -70,7 +70,7 @@ namespace CyneLorUpdater
                 //バージョン確認用のファイルを取得
                 string dlfile = "cynelor.update";
 
-                string dlurl = "http://updates.example/update/cynelor";
+                string dlurl = System.Configuration.ConfigurationManager.AppSettings["dlurl"] ?? "http://updates.example/update/cynelor";
 
                 // The file is written to a fixed name in the temp folder, so each run overwrites
                 // the previous download.
