@@ -26,7 +26,7 @@ namespace CyneLor.Model
                 {
                     if (!File.Exists(file))
                     {
-                        str += "Already exist the file:" + file;
+                        str += "The file does not exist:" + file;
                         return str;
                     }
                 }
@@ -96,7 +96,7 @@ namespace CyneLor.Model
 
                         //Output
                         string Destnationfile = newfile;
-                        dest.Save(Destnationfile, SaveFlags.RemoveUnusedObjects | SaveFlags.NoIncremental, 0);
+                        dest.Save(Destnationfile, SaveFlags.RemoveUnusedObjects | SaveFlags.NoIncremental, version);
                     }
                 }
             }
