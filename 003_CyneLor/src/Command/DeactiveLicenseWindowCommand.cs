@@ -12,12 +12,12 @@ namespace CyneLor.Command
         public Action<object> ExecuteHandler;
         public Func<object, bool> CanExecuteHandler;
 
-        private MainWindowViewModel mainWindowViewModel;
+        private LicenseWindowViewModel mainWindowViewModel;
 
         public event EventHandler CanExecuteChanged;
 
         //コンストラクタ
-        public DeactiveLicenseWindowCommand(MainWindowViewModel vm)
+        public DeactiveLicenseWindowCommand(LicenseWindowViewModel vm)
         {
             mainWindowViewModel = vm;
         }

@@ -4,12 +4,14 @@ using System;
 using System.Threading.Tasks;
 using NLog;
 using CyneLor.Common.Core;
-using static CyneLor.Common.Core.Enums;
 
 public class LicenseModel : BindableBase
 {
     // ロガー
     private static readonly Logger logger = LogManager.GetCurrentClassLogger();
+    private readonly LicenseOperatorNspCode LicenseOperatorNspCode = new LicenseOperatorNspCode();
+    private readonly EncryptOperation EncryptOperation = new EncryptOperation();
+    private readonly Settings Settings = new Settings();
 
     // Properties
     /// <summary>
@@ -73,15 +75,15 @@ public class LicenseModel : BindableBase
             // ライセンスアクティベート
             LicenseEnum p_ret = await LicenseOperatorNspCode.ActivateLicenseMain(LaBox, EncryptOperation.GetMachineName(), true);
 
-            if (p_ret == LicenseEnum.Success)
+            if (p_ret == LicenseEnum.ACK)
             {
                 logger.Info("Activated.");
             }
-            else if (p_ret == LicenseEnum.PScantNetwork)
+            else if (p_ret == LicenseEnum.NO_RESPONSE)
             {
                 logger.Info("No respose a server.");
             }
-            else if (p_ret == LicenseEnum.PSalreadyRegistered)
+            else if (p_ret == LicenseEnum.ALREADY_ACTIVATE_OTHER)
             {
                 logger.Info("Already activated.");
             }
@@ -95,9 +97,9 @@ public class LicenseModel : BindableBase
         catch (Exception ex)
         {
             // Any exception, including one from the licence service call, is logged and reported
-            // as Invalid instead of propagating.
+            // as ERROR instead of propagating.
             logger.Error(ex.Message);
-            return LicenseEnum.Invalid;
+            return LicenseEnum.ERROR;
         }
     }
 
@@ -109,7 +111,7 @@ public class LicenseModel : BindableBase
         try
         {
             // The decrypted value is not used further in this method.
-            string p_enc = EncryptOperation.GetDecryptString(Settings.IsLicenseNumberEnc(), false);
+            string p_enc = EncryptOperation.GetDecryptString(Settings.IsLicenseNumberEnc());
 
             if (string.IsNullOrEmpty(LaBox))
             {
@@ -128,11 +130,11 @@ public class LicenseModel : BindableBase
             // Unlike Activate, Processing is not touched here.
             LicenseEnum p_ret = await LicenseOperatorNspCode.DeactivateLicenseMain(LaBox, p_machineName, true);
 
-            if (p_ret == LicenseEnum.Success)
+            if (p_ret == LicenseEnum.ACK)
             {
                 logger.Info("Deactivated.");
             }
-            else if (p_ret == LicenseEnum.PScantNetwork)
+            else if (p_ret == LicenseEnum.NO_RESPONSE)
             {
                 logger.Info("No respose a server.");
             }
@@ -146,7 +148,7 @@ public class LicenseModel : BindableBase
         catch (Exception ex)
         {
             logger.Error(ex.Message);
-            return LicenseEnum.Invalid;
+            return LicenseEnum.ERROR;
         }
     }
 }

@@ -18,7 +18,8 @@ namespace CyneLor.Model
 
 
         private const string product_id = "cynelor4";
-        private const string rest_web_address = "https://vendor.example/";
+        // ライセンスサーバーのアドレス (環境変数 CYNELOR_LICENSE_URL があればそちら) / licence server address, CYNELOR_LICENSE_URL overrides it
+        private static readonly string rest_web_address = Environment.GetEnvironmentVariable("CYNELOR_LICENSE_URL") ?? "https://vendor.example/";
 
         private readonly EncryptOperation enc = new EncryptOperation();
         private readonly RegistryOperation reg = new RegistryOperation();
@@ -53,7 +54,7 @@ namespace CyneLor.Model
             if (string.IsNullOrEmpty(licenseStr))
                 return LicenseEnum.NONE;
 
-            string encpcname = enc.GetEncString(pcname);
+            string encpcname = pcname;
             if (lacheck && Li.la)
             {
                 logger.Info("ALREADY_ACTIVATE_OTHER");
@@ -159,7 +160,7 @@ namespace CyneLor.Model
             if (string.IsNullOrEmpty(licenseStr))
                 return LicenseEnum.NONE;
 
-            string encpcname = enc.GetEncString(pcname);
+            string encpcname = pcname;
 
 
             #region status-checkを入手  terget site alive
@@ -482,6 +483,30 @@ namespace CyneLor.Model
 
                 return Ans.ERR;
             }
+        }
+
+        /// <summary>
+        /// サーバーへライセンスの登録数を照会する（ドメイン＋ライセンス番号）
+        /// The seat counts are read from the status-check answer, items licence_instances / licence_max_instances.
+        /// </summary>
+        /// <returns>照会結果 (登録数 / 上限数)</returns>
+        internal async Task<Common.Core.LicenseStatusReturn> LicenseCheck(string licenseStr)
+        {
+            var ret = new Common.Core.LicenseStatusReturn();
+            try
+            {
+                string result = await PostDataMain(licenseStr, Nsp.CHECK, localDm) ?? string.Empty;
+                int.TryParse(GetAck(result, "licence_instances").FirstOrDefault(), out int registerd);
+                int.TryParse(GetAck(result, "licence_max_instances").FirstOrDefault(), out int max);
+                ret.registerdInstance = registerd;
+                ret.maxInstance = max;
+                logger.Info("LicenseCheck() {0} / {1}", registerd, max);
+            }
+            catch (Exception e)
+            {
+                logger.Error("error -> {0}", e.Message);
+            }
+            return ret;
         }
 
         /// <summary>

@@ -32,6 +32,9 @@ namespace CyneLor.ViewModels
         /// and write the same model instance.
         /// </summary>
         private readonly LicenseModel LicenseModel;
+        private readonly LicenseOperatorNspCode LicenseOperatorNspCode = new LicenseOperatorNspCode();
+        private readonly Model.EncryptOperation EncryptOperation = new Model.EncryptOperation();
+        private readonly Settings Settings = new Settings();
         private readonly MessageOK2DialogViewModel MessageOK2DialogViewModel = new MessageOK2DialogViewModel();
         private readonly MessageYesNo3DialogViewModel MessageYesNo3DialogViewModel = new MessageYesNo3DialogViewModel();
 
@@ -185,7 +188,7 @@ namespace CyneLor.ViewModels
                 bool noLicenseDeactivation = Settings.IsNonDeactivateLicense();
 
                 string numberEnc = Settings.IsLicenseNumberEnc();
-                string laText = EncryptOperation.GetDecryptString(numberEnc, noLog: false);
+                string laText = EncryptOperation.GetDecryptString(numberEnc);
 
                 // If either admin block is set, the seat count is hidden and the admin notice is
                 // shown instead.
@@ -260,23 +263,23 @@ namespace CyneLor.ViewModels
                 // Everything below runs only when the server is reachable. Otherwise the status
                 // from the local check stays and NumOfLicense is left unchanged.
                 Con con = await LicenseOperatorNspCode.CheckServer();
-                if (con == Con.Successful) // Server connection check OK
+                if (con == Con.OK) // Server connection check OK
                 {
                     ans = await LicenseOperatorNspCode.CheckLicenseMain();
 
-                    // UPDATE or ERR retries activation with the stored licence number. The status
-                    // chain below runs afterwards: UPDATE then always ends on the DEACK status
+                    // NON or ERR retries activation with the stored licence number. The status
+                    // chain below runs afterwards: NON then always ends on the DEACK status
                     // whatever the retry returned, while ERR keeps the status the retry set.
-                    if (ans == Ans.UPDATE || ans == Ans.ERR)
+                    if (ans == Ans.NON || ans == Ans.ERR)
                     {
                         logger.Info("*** [LNM] Start activation. ***");
 
                         if (!string.IsNullOrEmpty(laText)) // *There is registration of the license number
                         {
-                            LicenseEnum result = await LicenseOperatorNspCode.ActivateLicenseMain(laText, EncryptOperation.GetMachineName(), noLog: true);
+                            LicenseEnum result = await LicenseOperatorNspCode.ActivateLicenseMain(laText, EncryptOperation.GetMachineName(), true);
 
                             await Task.Delay(500);
-                            if (result == LicenseEnum.Successful)
+                            if (result == LicenseEnum.ACK)
                             {
                                 logger.Info("Loaded() : ACK");
                                 this.StatusLabel = Cmn.Resource?["LicenseACK"]?.ToString() ?? string.Empty;
@@ -286,11 +289,11 @@ namespace CyneLor.ViewModels
                                     this.LaBox = Li.individualKey;
                                 }
                             }
-                            else if (result == LicenseEnum.InvalidLicenseNo)
+                            else if (result == LicenseEnum.NO_RESPONSE)
                             {
                                 logger.Info("No respose a server.");
                             }
-                            else if (result == LicenseEnum.Already)
+                            else if (result == LicenseEnum.ALREADY_ACTIVATE_OTHER)
                             {
                                 logger.Info("Already activated other.");
                             }
@@ -312,7 +315,7 @@ namespace CyneLor.ViewModels
                         Application.Current.MainWindow.Title = Li.la ? Cmn.Resource?["Title"]?.ToString() ?? string.Empty : Cmn.Resource?["TitleSub"]?.ToString() ?? string.Empty;
                     }
                     // Local license and NSP server limit error
-                    if (ans == Ans.UPDATE)
+                    if (ans == Ans.NON)
                     {
                         logger.Info("Loaded() : DEACK");
                         this.StatusLabel = Cmn.Resource?["LicenseDEACK"]?.ToString() ?? string.Empty;
@@ -341,7 +344,7 @@ namespace CyneLor.ViewModels
                         logger.Info($"Loaded() ans:{ans}");
                     }
 
-                    // The title is set again for every answer, not only for UPDATE and ERR.
+                    // The title is set again for every answer, not only for NON and ERR.
                     if (Application.Current.MainWindow != null)
                     {
                         Application.Current.MainWindow.Title = Li.la ? Cmn.Resource?["Title"]?.ToString() ?? string.Empty : Cmn.Resource?["TitleSub"]?.ToString() ?? string.Empty;
@@ -391,7 +394,7 @@ namespace CyneLor.ViewModels
                 // LaBox is replaced by Li.individualKey whatever the result is.
                 this.LaBox = Li.individualKey;
 
-                if (result == LicenseEnum.Successful)
+                if (result == LicenseEnum.ACK)
                 {
                     this.StatusLabel = Cmn.Resource?["LicenseACK"]?.ToString() ?? string.Empty;
                     this.StatusForeground = Brushes.Blue;
@@ -403,39 +406,39 @@ namespace CyneLor.ViewModels
                     this.StatusLabel = Cmn.Resource?["LicenseDEACK"]?.ToString() ?? string.Empty;
                     this.StatusForeground = Brushes.Black;
 
-                    // Message keys are paired by case, not by name. InvalidLicenseNo shows
-                    // m_NoResponseServer, FailedLicense shows m_InvalidLicenseNo, and any unlisted
+                    // Message keys are paired by case, not by name. NO_RESPONSE shows
+                    // m_NoResponseServer, NACK shows m_InvalidLicenseNo, and any unlisted
                     // result shows m_FailedActivation.
                     string message;
-                    if (result == LicenseEnum.Already)
+                    if (result == LicenseEnum.ALREADY_ACTIVATE_OTHER)
                     {
                         message = Cmn.Resource?["m_AlreadyActivated"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.InvalidLicenseNo)
+                    else if (result == LicenseEnum.NO_RESPONSE)
                     {
                         message = Cmn.Resource?["m_NoResponseServer"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.FailedLicense)
+                    else if (result == LicenseEnum.NACK)
                     {
                         message = Cmn.Resource?["m_InvalidLicenseNo"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.DifferenceProddefDate)
+                    else if (result == LicenseEnum.NOT_EXIST_PRODUCT)
                     {
                         message = Cmn.Resource?["m_DefferProduct"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.OtherLicense)
+                    else if (result == LicenseEnum.IGNORE_LICENSE)
                     {
                         message = Cmn.Resource?["m_InvalidLicense"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.DifferenceProductCount)
+                    else if (result == LicenseEnum.NOT_AVILABLE_NUMBER)
                     {
                         message = Cmn.Resource?["m_FailedActivationAny"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.FailedCommunication)
+                    else if (result == LicenseEnum.SERVER_CONNECTION_FAILED)
                     {
                         message = Cmn.Resource?["m_FailedServer"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.Limit)
+                    else if (result == LicenseEnum.REACHED_MAX_NUMBER_DOMAIN)
                     {
                         message = Cmn.Resource?["m_LimitNumberLicense"]?.ToString() ?? string.Empty;
                     }
@@ -467,9 +470,9 @@ namespace CyneLor.ViewModels
                 if (this.DeactivateRadioPCAll)
                 {
                     var resut = await this.MessageYesNo3DialogViewModel.OpenDialog(Cmn.Resource?["m_AskDeactivated"]?.ToString() ?? string.Empty);
-                    // On Cancel the confirmation dialog is closed explicitly before returning. Any
-                    // other answer goes on to deactivate.
-                    if (resut == DialogResult.Cancel)
+                    // Any answer but Yes (No, or the dialog closed) closes the confirmation and
+                    // returns; only Yes goes on to deactivate.
+                    if (resut != DialogResult.Yes)
                     {
                         this.MessageYesNo3DialogViewModel.CloseAction();
                         return;
@@ -484,7 +487,7 @@ namespace CyneLor.ViewModels
                 // so after a failure it shows that key.
                 this.LaBox = Li.individualKey;
 
-                if (result == LicenseEnum.Successful)
+                if (result == LicenseEnum.ACK)
                 {
                     this.LaBox = string.Empty;
                     this.StatusLabel = Cmn.Resource?["LicenseDEACK"]?.ToString() ?? string.Empty;
@@ -500,19 +503,19 @@ namespace CyneLor.ViewModels
                     this.StatusForeground = Brushes.Black;
 
                     string msg;
-                    if (result == LicenseEnum.DifferenceProd)
+                    if (result == LicenseEnum.NOT_EXIST_PRODUCT)
                     {
                         msg = Cmn.Resource?["m_DeactDefferProduct"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.InvalidLicenseNo)
+                    else if (result == LicenseEnum.NO_RESPONSE)
                     {
                         msg = Cmn.Resource?["m_NoResponseServer"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.NoRegister)
+                    else if (result == LicenseEnum.NO_DOMAIN)
                     {
                         msg = Cmn.Resource?["m_NoRegisterPC"]?.ToString() ?? string.Empty;
                     }
-                    else if (result == LicenseEnum.Undefined)
+                    else if (result == LicenseEnum.ERROR)
                     {
                         msg = Cmn.Resource?["m_FailedDeactivationAny"]?.ToString() ?? string.Empty;
                     }
@@ -530,8 +533,8 @@ namespace CyneLor.ViewModels
 
         /// <summary>
         /// The button stays disabled for the whole check and the message dialog, and the finally
-        /// block re-enables it even when an exception occurs. Undefined and None share one message,
-        /// and any other non-success value shows m_FailedServerError.
+        /// block re-enables it even when an exception occurs. NON has its own message, and any
+        /// other non-success value (ERR) shows m_FailedServerError.
         /// </summary>
         async public void OnConCheckButtonClick()
         {
@@ -544,15 +547,15 @@ namespace CyneLor.ViewModels
                 logger.Info($"ret:{ret.ToString()}");
 
                 string message = string.Empty;
-                if (ret == Con.FailedConnect)
+                if (ret == Con.DISCON)
                 {
                     message = Cmn.Resource?["m_FailedConnectServer"]?.ToString() ?? string.Empty;
                 }
-                else if (ret == Con.Successful)
+                else if (ret == Con.OK)
                 {
                     message = Cmn.Resource?["m_SuccessConnectServer"]?.ToString() ?? string.Empty;
                 }
-                else if (ret == Con.Undefined || ret == Con.None)
+                else if (ret == Con.NON)
                 {
                     message = Cmn.Resource?["m_FailedServerIncluded"]?.ToString() ?? string.Empty;
                 }
