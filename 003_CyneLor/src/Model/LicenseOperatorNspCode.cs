@@ -19,7 +19,7 @@ namespace CyneLor.Model
 
         private const string product_id = "cynelor4";
         // ライセンスサーバーのアドレス (環境変数 CYNELOR_LICENSE_URL があればそちら) / licence server address, CYNELOR_LICENSE_URL overrides it
-        private static readonly string rest_web_address = Environment.GetEnvironmentVariable("CYNELOR_LICENSE_URL") ?? "https://vendor.example/";
+        private readonly string rest_web_address = Environment.GetEnvironmentVariable("CYNELOR_LICENSE_URL") ?? "https://vendor.example/";
 
         private readonly EncryptOperation enc = new EncryptOperation();
         private readonly RegistryOperation reg = new RegistryOperation();
