@@ -510,7 +510,7 @@ namespace CyneLor.ViewModels
 
                 if (Si.ResetSettings)
                 {
-                    RegistryOperation.ClearRegData();
+                    new RegistryOperation().ClearRegData();
                 }
 
                 Width = (int)Si.MainWindowWidth;
