@@ -845,19 +845,21 @@ namespace CyneLor.ViewModels
                 {
                     return;
                 }
+                // The sort label is matched against the dictionary it was taken from, before the switch.
+                var oldResource = Cmn.Resource;
                 // The second argument switches away from the current language. The result becomes
                 // Lang and is saved on close.
                 Lang = Internationalization.SetUILanguage(Lang, true);
                 Title = Li.la ? Cmn.Resource?["Title"]?.ToString() ?? string.Empty : Cmn.Resource?["TitleSub"]?.ToString() ?? string.Empty;
-                if (Sort == Cmn.Resource?["Sort"]?.ToString())
+                if (Sort == oldResource["Sort"]?.ToString())
                 {
                     Sort = Cmn.Resource?["Sort"]?.ToString() ?? string.Empty;
                 }
-                else if (Sort == Cmn.Resource?["Sort_Up"]?.ToString())
+                else if (Sort == oldResource["Sort_Up"]?.ToString())
                 {
                     Sort = Cmn.Resource?["Sort_Up"]?.ToString() ?? string.Empty;
                 }
-                else if (Sort == Cmn.Resource?["Sort_Down"]?.ToString())
+                else if (Sort == oldResource["Sort_Down"]?.ToString())
                 {
                     Sort = Cmn.Resource?["Sort_Down"]?.ToString() ?? string.Empty;
                 }
