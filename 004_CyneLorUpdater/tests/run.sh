@@ -9,8 +9,7 @@ d=$(mktemp -d); www=$(mktemp -d); mkdir "$www/update"
 cp -r 004_CyneLorUpdater/src/bin/Release/net48/. "$d"
 dll=003_CyneLor/src/bin/Release/net10.0-windows/CyneLor.dll
 [ -f $dll ] || dotnet build 003_CyneLor/src/CyneLor.csproj -c Release -v q > /dev/null
-if [ -f $dll ]; then cp $dll "$d/CyneLor.exe"
-else echo "003 does not build: stand-in CyneLor.exe = a copy of CyneLorUpdater.exe"; cp "$d/CyneLorUpdater.exe" "$d/CyneLor.exe"; fi
+cp $dll "$d/CyneLor.exe" || exit 1
 # 更新サーバーの stand-in (127.0.0.1, 空きポート)。バージョンファイルはケースごとに書く
 python3 -u -m http.server --bind 127.0.0.1 --directory "$www" 0 > "$www/log" 2>&1 & srv=$!
 trap 'kill $srv; rm -rf "$d" "$www"' EXIT
