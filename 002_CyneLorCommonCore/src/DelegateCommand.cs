@@ -22,8 +22,6 @@ namespace CyneLor.Common.Command
         public bool CanExecute(object? parameter) => _canExecute?.Invoke() ?? true;
 
         public void Execute(object? parameter) => _execute();
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>
@@ -45,8 +43,6 @@ namespace CyneLor.Common.Command
         public bool CanExecute(object? parameter) => _canExecute?.Invoke((T)parameter!) ?? true;
 
         public void Execute(object? parameter) => _execute((T)parameter!);
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 
     /// <summary>
