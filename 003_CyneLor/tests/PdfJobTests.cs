@@ -124,6 +124,20 @@ namespace CyneLor.Tests
             int permissions = doc.SecurityHandler.Elements.GetInteger("/P");
             Assert.Equal(0, permissions & 4);      // 印刷不可
             Assert.Equal(16, permissions & 16);    // コピー可
+
+            // 編集パスワードだけ: パスワードなしで開け、権限は設定どおり
+            string editOnly = Path.Combine(dir, "editonly.pdf");
+            security.OpenPassword = string.Empty;
+            security.PrintChecked = true;
+            security.CopyChecked = false;
+            security.Set();
+            Assert.True(new PDFFactory(Property(), security.Security)
+                .MergePDF(editOnly, new List<ListModel> { Range(a, 1, 2) }, 17, 300, RasterImageFormat.JPG, 80, SaveFileTypeName.PDF, progress));
+            using var open = PdfReader.Open(editOnly, PdfDocumentOpenMode.Import);
+            Assert.Equal(2, open.PageCount);
+            permissions = open.SecurityHandler.Elements.GetInteger("/P");
+            Assert.Equal(4, permissions & 4);      // 印刷可
+            Assert.Equal(0, permissions & 16);     // コピー不可
         }
 
         [Fact]

@@ -110,8 +110,9 @@ namespace Patagames.Pdf.Net
         }
 
         /// <summary>
-        /// Protects the document when it is saved: user and owner password (null for none), the permissions and the
-        /// algorithm; RC4 is PDFsharp's 128-bit RC4 and AES256 its strongest, AES-256 (security handler revision 6).
+        /// Protects the document when it is saved: user and owner password (null for none: PDFsharp takes an empty
+        /// user password for that), the permissions and the algorithm; RC4 is PDFsharp's 128-bit RC4 and AES256 its
+        /// strongest, AES-256 (security handler revision 6).
         /// ExtractText (extraction for accessibility) stays allowed: PDFsharp sets that bit always, as PDF 2.0 asks.
         /// </summary>
         public void SetPasswordProtection(string userPassword, string ownerPassword, PdfUserAccessPermission permissions,
@@ -120,7 +121,7 @@ namespace Patagames.Pdf.Net
             _protection = doc =>
             {
                 var s = doc.SecuritySettings;
-                s.UserPassword = userPassword;
+                s.UserPassword = userPassword ?? string.Empty;
                 s.OwnerPassword = ownerPassword;
                 s.PermitPrint = permissions.HasFlag(PdfUserAccessPermission.Print);
                 s.PermitModifyDocument = permissions.HasFlag(PdfUserAccessPermission.Modify);
