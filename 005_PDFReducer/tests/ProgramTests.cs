@@ -24,6 +24,9 @@ namespace PDFReducer.Tests
             {
                 doc.AddPage();
             }
+            // 1 ページ目に 3 ページ目へのリンク、しおり "Last" (3 ページ目)
+            doc.Pages[0].AddDocumentLink(new PdfRectangle(new PdfSharp.Drawing.XRect(10, 10, 50, 50)), 3);
+            doc.Outlines.Add("Last", doc.Pages[2]);
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdf");
             doc.Save(path);
             return path;
@@ -52,6 +55,12 @@ namespace PDFReducer.Tests
             Assert.Equal(3, doc.PageCount);
             Assert.Equal(("タイトル", "Author", "Subject", "k1 k2", "Creator"),
                 (doc.Info.Title, doc.Info.Author, doc.Info.Subject, doc.Info.Keywords, doc.Info.Creator));
+            // しおりとリンクは書き直した 3 ページ目へ
+            Assert.Equal("Last", Assert.Single(doc.Outlines).Title);
+            Assert.Same(doc.Pages[2].Reference, doc.Outlines[0].DestinationPage.Reference);
+            var annot = doc.Pages[0].Annotations[0];
+            var dest = annot.Elements.GetArray("/Dest") ?? annot.Elements.GetDictionary("/A")?.Elements.GetArray("/D");
+            Assert.Same(doc.Pages[2].Reference, dest.Elements[0]);
         }
 
         [Fact]
