@@ -81,7 +81,19 @@ namespace CyneLor.Model
                 path = Path.Combine(
                     Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory),
                     "CyneLor_Logs_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip");
-                ZipFile.CreateFromDirectory(logDir, path);
+                // NLog は log.txt を書き込み用に開いたままにするので、各ファイルを FileShare.ReadWrite で読んで詰める
+                string[] files = Directory.GetFiles(logDir, "*", SearchOption.AllDirectories);
+                using (ZipArchive zip = ZipFile.Open(path, ZipArchiveMode.Create))
+                {
+                    foreach (string file in files)
+                    {
+                        using (var source = new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                        using (Stream entry = zip.CreateEntry(Path.GetRelativePath(logDir, file).Replace('\\', '/')).Open())
+                        {
+                            source.CopyTo(entry);
+                        }
+                    }
+                }
                 return true;
             }
             catch (Exception e)
