@@ -135,6 +135,7 @@ namespace CyneLor.Tests
                 .MergePDF(editOnly, new List<ListModel> { Range(a, 1, 2) }, 17, 300, RasterImageFormat.JPG, 80, SaveFileTypeName.PDF, progress));
             using var open = PdfReader.Open(editOnly, PdfDocumentOpenMode.Import);
             Assert.Equal(2, open.PageCount);
+            Assert.IsNotType<PdfNull>(open.Internals.Catalog.Elements["/Outlines"]);   // しおりなし: 書かれていない根を指さない
             permissions = open.SecurityHandler.Elements.GetInteger("/P");
             Assert.Equal(4, permissions & 4);      // 印刷可
             Assert.Equal(0, permissions & 16);     // コピー不可

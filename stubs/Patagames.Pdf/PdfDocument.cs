@@ -148,6 +148,13 @@ namespace Patagames.Pdf.Net
             // after the protection, which would raise the version to 2.0 for AES-256
             if (version > 0)
                 Sharp.Version = version;
+            // PDFsharp writes no empty outline root but still names it in the catalog and the xref (a damaged file),
+            // as after CyneLor looks for bookmarks in a document that has none; such a root is dropped.
+            if (Sharp.Internals.Catalog.Elements["/Outlines"] is PdfReference outlines && Sharp.Outlines.Count == 0)
+            {
+                Sharp.Internals.Catalog.Elements.Remove("/Outlines");
+                Sharp.Internals.RemoveObject((PdfObject)outlines.Value);
+            }
             Sharp.Save(path);
         }
 

@@ -1,6 +1,7 @@
 // iText 7 (iText.Kernel.Pdf の PdfReader, PdfWriter, PdfDocument, PdfDocumentInfo) の代替。PDFsharp 6.2.4 で読み書きする。
 // Stand-in for iText 7's PdfReader, PdfWriter, PdfDocument and PdfDocumentInfo: only what 005_PDFReducer calls, on PDFsharp.
 using System.Text;
+using PdfSharp.Pdf.Advanced;
 using PdfSharp.Pdf.IO;
 
 namespace iText.Kernel.Pdf
@@ -114,6 +115,12 @@ namespace iText.Kernel.Pdf
                 }
                 // V5 は版を 2.0 に上げるので、暗号化の後に指定の版を書く
                 Document.Version = p.Version.Value;
+                // PDFsharp は空のしおりの根を書かずに、カタログと相互参照表には残す (壊れたファイルになる) ので外す
+                if (Document.Internals.Catalog.Elements["/Outlines"] is PdfReference outlines && Document.Outlines.Count == 0)
+                {
+                    Document.Internals.Catalog.Elements.Remove("/Outlines");
+                    Document.Internals.RemoveObject((PdfSharp.Pdf.PdfObject)outlines.Value);
+                }
                 Document.Save(writer.Path);
             }
             Document.Close();
