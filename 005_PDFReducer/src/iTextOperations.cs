@@ -15,11 +15,15 @@ namespace PDFReducer
 
         public static int MergePDF(string newpath, string userpassword, string ownerpassword, int types, string version)
         {
+            PdfWriter writer = null;
+            PdfReader reader = null;
+            bool deleted = false;
             try
             {
                 File.Copy(newpath, TEMPPATH + TEMPFILE, true);
                 logger.Debug("copied path:" + newpath);
                 File.Delete(newpath);
+                deleted = true;
                 logger.Debug("deleted path:" + newpath);
 
                 PdfVersion v = PdfVersion.PDF_1_7;
@@ -39,7 +43,6 @@ namespace PDFReducer
                 {
                     v = PdfVersion.PDF_1_7;
                 }
-                PdfWriter writer;
                 byte[] userpass = null;
                 byte[] ownerpass = null;
                 if (userpassword != string.Empty || ownerpassword != string.Empty)
@@ -80,7 +83,7 @@ namespace PDFReducer
                     writer = new PdfWriter(newpath, writerProperties).SetSmartMode(true);
 
                 }
-                PdfReader reader = new PdfReader(TEMPPATH + TEMPFILE);
+                reader = new PdfReader(TEMPPATH + TEMPFILE);
 
                 PdfDocument mergeDoc = new PdfDocument(writer);
 
@@ -111,6 +114,13 @@ namespace PDFReducer
             catch (Exception e)
             {
                 logger.Error("Error -1 " + e.Message + ":" + e.ToString());
+                // 書き出しと読み込みを閉じて、元のファイルを一時フォルダーから戻す
+                writer?.Close();
+                reader?.Close();
+                if (deleted)
+                {
+                    File.Copy(TEMPPATH + TEMPFILE, newpath, true);
+                }
                 return -1;
             }
             finally

@@ -70,6 +70,10 @@ namespace PDFReducer.Tests
             Assert.Equal(0, Run("-f", path, "-u", "pw"));
             Assert.Throws<PdfReaderException>(() => PdfReader.Open(path, PdfDocumentOpenMode.Import));
             Assert.Equal(3, PdfReader.Open(path, "pw", PdfDocumentOpenMode.Import).PageCount);
+            // 利用者パスワードのある元は書き直せず (-1)、元のまま残る
+            byte[] encrypted = File.ReadAllBytes(path);
+            Assert.Equal(-1, Run("-f", path, "-v", "15"));
+            Assert.Equal(encrypted, File.ReadAllBytes(path));
         }
 
         [Fact]
