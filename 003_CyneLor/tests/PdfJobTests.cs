@@ -22,7 +22,7 @@ namespace CyneLor.Tests
         private readonly string dir = Directory.CreateTempSubdirectory("cynelor").FullName;
         private readonly IProgress<int> progress = new Progress<int>();
 
-        /// <summary>n ページの PDF。1 ページ目に 3 ページ目へのリンク、しおり "A"(1 ページ目) と "B"(3 ページ目)。</summary>
+        /// <summary>n ページの PDF。1 ページ目に 3 ページ目へのリンク、4 ページ目に 1 ページ目へのリンク、しおり "A"(1 ページ目) と "B"(3 ページ目)。</summary>
         private string MakePdf(string name, int n, string userPassword = null)
         {
             var doc = new PdfDocument();
@@ -35,6 +35,10 @@ namespace CyneLor.Tests
                 doc.Pages[0].AddDocumentLink(new PdfRectangle(new PdfSharp.Drawing.XRect(10, 10, 50, 50)), 3);
                 doc.Outlines.Add("A", doc.Pages[0]);
                 doc.Outlines.Add("B", doc.Pages[2]);
+            }
+            if (n >= 4)
+            {
+                doc.Pages[3].AddDocumentLink(new PdfRectangle(new PdfSharp.Drawing.XRect(10, 10, 50, 50)), 1);
             }
             if (userPassword != null)
             {
@@ -88,6 +92,13 @@ namespace CyneLor.Tests
             Assert.Equal(new[] { 0, 0, 90, 90, 90 }, doc.Pages.Cast<PdfPage>().Select(p => p.Rotate));
             Assert.Equal(new[] { "A", "B" }, doc.Outlines.Select(o => o.Title));
             Assert.Equal(4, LinkTarget(doc, doc.Pages[2]));
+
+            // 範囲の始めより前のページへのリンクは、前のファイルのページに向け直さない
+            string back = Path.Combine(dir, "back.pdf");
+            Assert.True(new PDFFactory(Property(), NoSecurity())
+                .MergePDF(back, new List<ListModel> { Range(b, 1, 2), Range(a, 3, 4) }, 17, 300, RasterImageFormat.JPG, 80, SaveFileTypeName.PDF, progress));
+            using var backDoc = PdfReader.Open(back, PdfDocumentOpenMode.Import);
+            Assert.Null(backDoc.Pages[3].Annotations[0].Elements["/Dest"]);
         }
 
         [Fact]
@@ -124,6 +135,12 @@ namespace CyneLor.Tests
             int permissions = doc.SecurityHandler.Elements.GetInteger("/P");
             Assert.Equal(0, permissions & 4);      // 印刷不可
             Assert.Equal(16, permissions & 16);    // コピー可
+
+            // 分割の保存も同じく保護される
+            string splitDir = Path.Combine(dir, "securesplit");
+            Assert.True(new PDFFactory(Property(), security.Security)
+                .DevidePDF(splitDir, new List<ListModel> { Range(a, 1, 2) }, 17, 300, RasterImageFormat.JPG, 80, "part", 300, 70, SaveFileTypeName.PDF, progress).Result);
+            Assert.ThrowsAny<Exception>(() => PdfReader.Open(Path.Combine(splitDir, "part0.pdf"), PdfDocumentOpenMode.Import));
 
             // 編集パスワードだけ: パスワードなしで開け、権限は設定どおり
             string editOnly = Path.Combine(dir, "editonly.pdf");

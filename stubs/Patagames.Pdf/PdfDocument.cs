@@ -139,12 +139,13 @@ namespace Patagames.Pdf.Net
 
         /// <summary>
         /// Writes the whole file at the version given (14 to 17; 0 keeps PDFsharp's). PDFsharp always writes the whole
-        /// file, only the objects in use, and a new document carries no protection but the one SetPasswordProtection
-        /// set, so the flags need no work of their own. A document is saved once.
+        /// file and only the objects in use; a new document carries no protection but the one SetPasswordProtection
+        /// set, which RemoveSecurity leaves out. A document is saved once.
         /// </summary>
         public void Save(string path, SaveFlags flags, int version)
         {
-            _protection?.Invoke(Sharp);
+            if (!flags.HasFlag(SaveFlags.RemoveSecurity))
+                _protection?.Invoke(Sharp);
             // after the protection, which would raise the version to 2.0 for AES-256
             if (version > 0)
                 Sharp.Version = version;

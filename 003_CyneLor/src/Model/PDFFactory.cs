@@ -47,10 +47,11 @@ namespace CyneLor.Model
 				{
 					Directory.CreateDirectory(newpath);
 				}
-				// Progress denominator counts pages across all ranges, while tCnt below counts
-				// ranges, so the split progress can stay below 100 until the final report.
+				// Progress counts pages across all ranges; tCnt below counts ranges and numbers the
+				// files, doneCnt counts the pages of the ranges already written.
 				var total = list.Sum(item => int.Parse(item.EndPage) - int.Parse(item.StartPage) + 1);
 				var tCnt = 0;
+				var doneCnt = 0;
 				progress.Report(0);
 				int lCnt = list.Count;
 				int pageCnt = 0;
@@ -112,25 +113,26 @@ namespace CyneLor.Model
 						}
 						if (SaveParameter.rasterize)
 						{
-							RasterizeDocument(newDoc, tCnt, total, progress, dpi, format, jpgQuality);
+							RasterizeDocument(newDoc, doneCnt, total, progress, dpi, format, jpgQuality);
 						}
 						if (saveType == SaveFileTypeName.PDF)
 						{
 							// The zero-padding width comes from the number of ranges, so with 12
 							// ranges the names run prefix00.pdf, prefix01.pdf and so on.
 							filePath = Path.Combine(newpath, prefix + tCnt.ToString("d" + pgLen.ToString()) + ".pdf");
-							// RemoveSecurity is passed even when SetSecurity ran above, so whether
-							// protection survives depends on how the library combines the two.
-							newDoc.Save(filePath, SaveFlags.NoIncremental | SaveFlags.RemoveSecurity, version);
+							newDoc.Save(filePath, SaveFlags.NoIncremental, version);
 						}
 						else
 						{
 							for (int p = 0; p < newDoc.Pages.Count; p++)
 							{
-								// pageCnt grows by p on each page, so image numbers are cumulative
-								// sums rather than consecutive: a three-page range after pageCnt 1
-								// yields 1, 2, 4.
-								pageCnt += p;
+								// pageCnt grows by one on each page after the range's first, so image
+								// numbers run on consecutively: a three-page range after pageCnt 1
+								// yields 2, 3, 4.
+								if (p > 0)
+								{
+									pageCnt++;
+								}
 								string ext = ".jpg";
 								if (saveType == SaveFileTypeName.JPG)
 								{
@@ -151,7 +153,8 @@ namespace CyneLor.Model
 
 
 						tCnt++;
-						int totalPage = tCnt * 100 / total;
+						doneCnt += curCnt;
+						int totalPage = doneCnt * 100 / total;
 						progress.Report(totalPage);
 					}
 				}
@@ -432,7 +435,7 @@ namespace CyneLor.Model
 					total *= 2;
 				}
 				var tCnt = 0;
-				var newDoc = PdfDocument.CreateNew();
+				using var newDoc = PdfDocument.CreateNew();
 				logger.Info("MergePDFRaster() SetPropertyToDoc");
 				SetPropertyToDoc(newDoc);
 				foreach (var item in list)
@@ -504,10 +507,10 @@ namespace CyneLor.Model
 									if (srcLink.Destination != null)
 									{
 										int pageno = srcLink.Destination.PageIndex + 1;
-										// Only links pointing at or below the range end are
-										// retargeted, shifted by the same offset as the linking
-										// page; other links keep their imported destination.
-										if (pageno <= ep)
+										// Only links pointing into the range are retargeted,
+										// shifted by the same offset as the linking page; other
+										// links keep their imported destination.
+										if (sp <= pageno && pageno <= ep)
 										{
 											newDoc.Pages[numDest - 1].Links[j].Destination = new PdfDestination(newDoc);
 											// Link j on the copy is assumed to match link j on the
@@ -528,9 +531,10 @@ namespace CyneLor.Model
 					}
 					catch (System.Exception ex)
 					{
-						// A failure inside one range is logged and the merge continues with the
-						// next range.
+						// A failure inside one range fails the merge, so no file lacking that range
+						// is saved.
 						logger.Error("MergePDF() ImportPages error. ex:" + ex.Message);
+						return false;
 					}
 					logger.Info("MergePDF() Index:{0} item:{1}", item.Index, item.FileName);
 				}

@@ -31,22 +31,22 @@ namespace CyneLor.Model
                     }
                 }
                 //New
-                PdfDocument dest = PdfDocument.CreateNew();
+                using PdfDocument dest = PdfDocument.CreateNew();
 
                 //Source
                 foreach (string item in list)
                 {
-                    PdfDocument src = null;
-
-                    src = PdfDocument.Load(item);
+                    using PdfDocument src = PdfDocument.Load(item);
                     try
                     {
                         // Inserting at the current page count appends each whole file ("1-N") at
                         // the end, so the output keeps the order of the list.
                         dest.Pages.ImportPages(src, $"{1}-{src.Pages.Count}", dest.Pages.Count);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        str += "Failed to merge files:" + ex.Message;
+                        return str;
                     }
                 }
                 //Output
