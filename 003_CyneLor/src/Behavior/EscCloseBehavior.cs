@@ -27,26 +27,38 @@ public class EscCloseBehavior
 
     private static void OnChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-        if (d is UserControl uc)
+        // The hooks are added once, for the first command; the command is read at key time, so
+        // later rebinding takes effect.
+        if (d is UserControl uc && e.OldValue == null)
         {
-            // The window is not known until the control is loaded, so the key hook is added then.
+            Window? window = null;
+            KeyEventHandler onKey = (ws, we) =>
+            {
+                if (we.Key == Key.Escape)
+                {
+                    var cmd = GetCloseOnEscCommand(uc);
+                    if (cmd != null && cmd.CanExecute(null))
+                        cmd.Execute(null);
+                }
+            };
+            // The window is not known until the control is loaded, so the key hook is added then,
+            // and removed again when the control is unloaded.
             uc.Loaded += (s, ev) =>
             {
-                var window = Window.GetWindow(uc);
+                window = Window.GetWindow(uc);
                 if (window != null)
                 {
                     // The handler is on the window, so Escape reaches it even when focus is
-                    // outside this control; the command is read at key time, so later rebinding
-                    // takes effect.
-                    window.PreviewKeyDown += (ws, we) =>
-                    {
-                        if (we.Key == Key.Escape)
-                        {
-                            var cmd = GetCloseOnEscCommand(uc);
-                            if (cmd != null && cmd.CanExecute(null))
-                                cmd.Execute(null);
-                        }
-                    };
+                    // outside this control.
+                    window.PreviewKeyDown += onKey;
+                }
+            };
+            uc.Unloaded += (s, ev) =>
+            {
+                if (window != null)
+                {
+                    window.PreviewKeyDown -= onKey;
+                    window = null;
                 }
             };
         }

@@ -66,9 +66,14 @@ public class ListBoxFocusBehavior
             }
             else
             {
-                // This handler is never removed, so every later Loaded, for example after the
-                // control is re-parented, focuses it again.
-                listBox.Loaded += (s, args) => focusAction();
+                // The handler removes itself, so only the next Loaded focuses the list.
+                RoutedEventHandler onLoaded = null;
+                onLoaded = (s, args) =>
+                {
+                    listBox.Loaded -= onLoaded;
+                    focusAction();
+                };
+                listBox.Loaded += onLoaded;
             }
         }
         else if (d is Control control && e.NewValue is bool focus2 && focus2)

@@ -77,6 +77,8 @@ namespace CyneLor.Behavior
                     catch { }
                 }
             }
+
+            UpdateIsSelectedPropertyForAllItems();
         }
 
         private void ApplySelectedItemsToListBox()
@@ -84,9 +86,11 @@ namespace CyneLor.Behavior
             if (AssociatedObject == null || SelectedItems == null)
                 return;
 
-            // Clear then add (robust gegen null)
+            // Clear then add (robust gegen null); Clear raises SelectionChanged, which removes the
+            // cleared items from the view-model list, so the items to select are copied first.
+            var items = new ArrayList(SelectedItems);
             AssociatedObject.SelectedItems.Clear();
-            foreach (var item in SelectedItems)
+            foreach (var item in items)
             {
                 // Entries not in the ListBox's items are skipped, so the view model may hold stale
                 // references.

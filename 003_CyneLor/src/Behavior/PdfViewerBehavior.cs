@@ -20,12 +20,27 @@ namespace CyneLor.Behavior
          nameof(ViewModel),
          typeof(object),
          typeof(PdfViewerBehavior),
-         new PropertyMetadata(null));
+         new PropertyMetadata(null, OnViewModelChanged));
 
         public object ViewModel
         {
             get => GetValue(ViewModelProperty);
             set => SetValue(ViewModelProperty, value);
+        }
+
+        /// <summary>
+        /// A view model bound after the behavior attaches, or replaced later, gets the rotate
+        /// subscription that OnAttached gives one set before.
+        /// </summary>
+        private static void OnViewModelChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is PdfViewerBehavior behavior && behavior.AssociatedObject != null)
+            {
+                if (e.OldValue is IRotatable oldViewModel)
+                    oldViewModel.RotateRequested -= behavior.ExecuteRotate;
+                if (e.NewValue is IRotatable newViewModel)
+                    newViewModel.RotateRequested += behavior.ExecuteRotate;
+            }
         }
         public static readonly DependencyProperty RotatePageCommandProperty =
 DependencyProperty.Register(
@@ -161,10 +176,7 @@ new PropertyMetadata(null, OnRotatePageCommandChanged));
             // VM経由の回転要求を購読
             if (ViewModel is IRotatable viewModel)
             {
-                viewModel.RotateRequested += (index, angle) =>
-                {
-                    ExecuteRotate(index, angle);
-                };
+                viewModel.RotateRequested += ExecuteRotate;
             }
             if (SetHorizontalOffsetCommand != null)
             {
@@ -175,23 +187,41 @@ new PropertyMetadata(null, OnRotatePageCommandChanged));
 
             // LayoutUpdated fires after every layout pass, so these four values are re-pushed
             // often; each write goes through the two-way binding to the view model.
-            AssociatedObject.LayoutUpdated += (_, __) =>
-            {
-                ViewportWidth = AssociatedObject.ViewportWidth;
-                ViewportHeight = AssociatedObject.ViewportHeight;
-                HorizontalOffset = AssociatedObject.HorizontalOffset;
-                VerticalOffset = AssociatedObject.VerticalOffset;
+            AssociatedObject.LayoutUpdated += OnLayoutUpdated;
+            AssociatedObject.CurrentPageChanged += OnCurrentPageChanged;
+        }
 
-            };
-            AssociatedObject.CurrentPageChanged += (_, __) =>
+        /// <summary>
+        /// The handlers added in OnAttached are removed, so neither the view model nor the viewer
+        /// keeps the behavior alive once the view is gone.
+        /// </summary>
+        protected override void OnDetaching()
+        {
+            if (ViewModel is IRotatable viewModel)
             {
-                // Only a MainWindowViewModel receives the page index; any other view model type
-                // ignores page changes.
-                if (ViewModel is MainWindowViewModel vm)
-                {
-                    vm.PDFCurrentIndex = AssociatedObject.CurrentIndex;
-                }
-            };
+                viewModel.RotateRequested -= ExecuteRotate;
+            }
+            AssociatedObject.LayoutUpdated -= OnLayoutUpdated;
+            AssociatedObject.CurrentPageChanged -= OnCurrentPageChanged;
+            base.OnDetaching();
+        }
+
+        private void OnLayoutUpdated(object sender, System.EventArgs e)
+        {
+            ViewportWidth = AssociatedObject.ViewportWidth;
+            ViewportHeight = AssociatedObject.ViewportHeight;
+            HorizontalOffset = AssociatedObject.HorizontalOffset;
+            VerticalOffset = AssociatedObject.VerticalOffset;
+        }
+
+        private void OnCurrentPageChanged(object sender, System.EventArgs e)
+        {
+            // Only a MainWindowViewModel receives the page index; any other view model type
+            // ignores page changes.
+            if (ViewModel is MainWindowViewModel vm)
+            {
+                vm.PDFCurrentIndex = AssociatedObject.CurrentIndex;
+            }
         }
 
         /// <summary>

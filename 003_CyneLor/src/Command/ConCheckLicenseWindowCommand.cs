@@ -41,8 +41,7 @@ namespace CyneLor.Command
 
         public void RaiseCanExecuteChanged()
         {
-            // Throws if nothing has subscribed, because the event is raised without a null check.
-            this.CanExecuteChanged(this, null);
+            this.CanExecuteChanged?.Invoke(this, null);
         }
     }
 }

@@ -166,9 +166,15 @@ namespace CyneLor.Model
                     ProcessDocument(doc, path);
 
                 }
-                catch
+                catch (InvalidPasswordException)
                 {
                     mark = 1;
+                }
+                catch (Exception ex)
+                {
+                    logger.Error("OpenFile() Error with security file. : {0} ex: {1}", path, ex.Message);
+                    PasswordDialogViewModel.Password = string.Empty;
+                    return false;
                 }
 
                 if (mark == 1)
@@ -195,8 +201,8 @@ namespace CyneLor.Model
 
         private void ProcessDocument(PdfDocument doc, string path)
         {
-            // Index is taken before Add, so the first item gets -1. EndPage is the page count, so
-            // a 12-page file shows 1 to 12.
+            // Index is taken before Add, so it is the item's position in MainList. EndPage is the
+            // page count, so a 12-page file shows 1 to 12.
             ListModel MainItem = new ListModel()
             {
                 FileName = System.IO.Path.GetFileName(path),
@@ -205,7 +211,7 @@ namespace CyneLor.Model
                 EndPage = (doc.Pages.Count()).ToString(),
                 RotationPage = PageRotate.Normal,
                 Page = Cmn.Resource?["Page"]?.ToString() ?? string.Empty,
-                Index = MainList.Count - 1,
+                Index = MainList.Count,
                 ItemBackColor = GetRandomColor(),
             };
 

@@ -9,7 +9,7 @@ using Patagames.Pdf.Enums;
 /// One row of the document list; page fields are kept as text, so callers must parse and validate
 /// them.
 /// </summary>
-public class ListModel
+public class ListModel : INotifyPropertyChanged
 {
     // プロパティ変更通知
     public event PropertyChangedEventHandler PropertyChanged;

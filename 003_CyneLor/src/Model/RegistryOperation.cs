@@ -48,8 +48,9 @@ namespace CyneLor.Model
         internal void WriteRegkey(string name, string value)
         {
             // CreateSubKey opens the key or creates it, so writes never need the key to exist
-            // first; the handle is not closed here.
-            Registry.CurrentUser.CreateSubKey(REG).SetValue(name, value);
+            // first; the handle is closed after the write.
+            using RegistryKey regKey = Registry.CurrentUser.CreateSubKey(REG);
+            regKey.SetValue(name, value);
         }
 
         internal string GetRegkeyK()

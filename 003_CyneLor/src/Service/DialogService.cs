@@ -55,8 +55,9 @@ namespace CyneLor.Service
                 resultableVM.RequestCloseWithResult += result =>
                 {
                     owner.IsEnabled = true;
-                    _dialogWindow?.Close();
+                    // The result is set first, so the Closed handler below does not replace it with None.
                     _tcs.TrySetResult(result);
+                    _dialogWindow?.Close();
                 };
             }
 

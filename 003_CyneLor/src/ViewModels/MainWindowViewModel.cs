@@ -2070,7 +2070,7 @@ namespace CyneLor.ViewModels
             SelectedIndex = select;
             if (item2 is not null)
                 SelectedItem = item2;
-            ShowPDF(CanvasCurrentPage, 0);
+            ShowPDF(int.Parse(CanvasCurrentPage) - 1);
             FocusToList();
         }
 

@@ -404,9 +404,9 @@ namespace CyneLor.ViewModels
                     logger.Warn("OnSaveExec() The file exists.");
                     var result = await MessageYesNo3DialogViewModel.OpenDialog(
                         Cmn.Resource?["m_OverWrite"]?.ToString() ?? string.Empty);
-                    // Only an explicit No cancels. Any other answer from the three-way dialog goes
-                    // on to overwrite the file.
-                    if(result == DialogResult.No)
+                    // Only an explicit Yes overwrites the file. No, or closing the three-way dialog,
+                    // cancels.
+                    if(result != DialogResult.Yes)
                     {
                         return false;
                     }
@@ -415,6 +415,7 @@ namespace CyneLor.ViewModels
             catch (Exception ex)
             {
                 logger.Error("OnSaveExec() :{0}", ex.Message);
+                return false;
             }
 
             // Close dialog.

@@ -306,7 +306,7 @@ namespace CyneLor.ViewModels
                     ProgressDialogViewModel.UIFinishedSave();
 
                     // Open the output with the shell.
-                    if (SaveParameter.openPdf && File.Exists(_SplitPath))
+                    if (SaveParameter.openPdf && Directory.Exists(_SplitPath))
                     {
                         logger.Info("OnSplitSaveExec() Exec smartcopy of iText.");
 

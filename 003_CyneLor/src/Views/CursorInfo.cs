@@ -10,7 +10,7 @@ namespace CyneLor.Views
         [StructLayout(LayoutKind.Sequential)]
         private struct POINT
         {
-            public uint X, Y;
+            public int X, Y;
         }
 
         [DllImport("user32.dll")]

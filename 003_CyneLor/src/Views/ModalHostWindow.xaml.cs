@@ -25,9 +25,22 @@ public partial class ModalHostWindow : Window
         Owner = _owner;
         SyncWithOwner();
 
-        _owner.LocationChanged += (_, _) => SyncWithOwner();
-        _owner.SizeChanged += (_, _) => SyncWithOwner();
-        _owner.StateChanged += (_, _) => SyncWithOwner();
+        _owner.LocationChanged += OnOwnerChanged;
+        _owner.SizeChanged += OnOwnerChanged;
+        _owner.StateChanged += OnOwnerChanged;
+    }
+
+    private void OnOwnerChanged(object? sender, System.EventArgs e) => SyncWithOwner();
+
+    /// <summary>
+    /// The owner's handlers are removed, so a closed host is neither kept nor resized.
+    /// </summary>
+    protected override void OnClosed(System.EventArgs e)
+    {
+        _owner.LocationChanged -= OnOwnerChanged;
+        _owner.SizeChanged -= OnOwnerChanged;
+        _owner.StateChanged -= OnOwnerChanged;
+        base.OnClosed(e);
     }
 
     private void SyncWithOwner()
