@@ -260,7 +260,7 @@ namespace CyneLor
 					break;
 				}
 				string fullpath = (string)lvi.SubItems[4].Tag;
-				if (Path.GetExtension(fullpath) == "tmp")
+				if (Path.GetExtension(fullpath) == ".tmp")
 				{
 					File.Delete(fullpath);
 				}
@@ -290,10 +290,12 @@ namespace CyneLor
 			{
 				if (Path.GetExtension(tmpfile).ToLower() != ".pdf")
 					continue;
-				tmpid = fileOP.Open(tmpfile);
-				// A zero id is treated as a failed open and the file is skipped.
-				if (tmpid != 0)
+				int openid = fileOP.Open(tmpfile);
+				// A zero id is treated as a failed open and the file is skipped; tmpid keeps the
+				// last file that opened.
+				if (openid != 0)
 				{
+					tmpid = openid;
 					int pageCount = DPL.library.PageCount();
 					// Row layout used everywhere: column 0 is the file name and its Tag is the
 					// page image cache (SortedList keyed by page number). Columns 1 and 2 are the
@@ -378,53 +380,54 @@ namespace CyneLor
 				return false;
 			try
 			{
+				// The cache and the library are shared with the render worker, so they are read under
+				// its lock.
 				lock (DPL.library)
 				{
 					DPL.library.SelectDocument(documentID);
 					DPL.library.SelectPage(pageNumber);
-				}
 
-				itemView.BeginUpdate();
-				SortedList<int, Image> caches;
-				if (itemView.Items[index].SubItems[0].Tag == null)
-				{
-					caches = new SortedList<int, Image>();
-					itemView.Items[index].SubItems[0].Tag = caches;
-				}
-				else
-					caches = (SortedList<int, Image>)itemView.Items[index].SubItems[0].Tag;
-
-				drawbox.BackColor = Color.White;
-
-				// Only a cached page that is still the current page is drawn, and only into an
-				// empty drawbox. A false result means "not cached", and drawTimer_Tick treats it
-				// as a request to render.
-				if (caches.Count != 0 && caches.ContainsKey(pageNumber) && pageNumber == Current.pageNumber)
-				{
-					// The cache keeps unrotated images. A clone is rotated each time, so one
-					// cached page serves every rotation value in column 3.
-					Image drawimg = (Image)caches[pageNumber].Clone();
-					drawimg.RotateFlip(RotateFlipType.RotateNoneFlipNone);
-					if (degree == 90)
-						drawimg.RotateFlip(RotateFlipType.Rotate90FlipNone);
-					else if (degree == 180)
-						drawimg.RotateFlip(RotateFlipType.Rotate180FlipNone);
-					else if (degree == 270)
-						drawimg.RotateFlip(RotateFlipType.Rotate270FlipNone);
-
-					if (drawbox.Image == null)
+					itemView.BeginUpdate();
+					SortedList<int, Image> caches;
+					if (itemView.Items[index].SubItems[0].Tag == null)
 					{
-						drawbox.Image = drawimg;
-						instructions.Text = "[" + itemView.Items[index].SubItems[1].Text + "-" + itemView.Items[index].SubItems[2].Text + "] " + Lang.label1 + "  " + itemView.Items[index].SubItems[0].Text;
-						Current.pageNumber = pageNumber;
-						setDrawboxPosition(degree);
+						caches = new SortedList<int, Image>();
+						itemView.Items[index].SubItems[0].Tag = caches;
+					}
+					else
+						caches = (SortedList<int, Image>)itemView.Items[index].SubItems[0].Tag;
+
+					drawbox.BackColor = Color.White;
+
+					// Only a cached page that is still the current page is drawn, and only into an
+					// empty drawbox. A false result means "not cached", and drawTimer_Tick treats it
+					// as a request to render.
+					if (caches.Count != 0 && caches.ContainsKey(pageNumber) && pageNumber == Current.pageNumber)
+					{
+						// The cache keeps unrotated images. A clone is rotated each time, so one
+						// cached page serves every rotation value in column 3.
+						Image drawimg = (Image)caches[pageNumber].Clone();
+						drawimg.RotateFlip(RotateFlipType.RotateNoneFlipNone);
+						if (degree == 90)
+							drawimg.RotateFlip(RotateFlipType.Rotate90FlipNone);
+						else if (degree == 180)
+							drawimg.RotateFlip(RotateFlipType.Rotate180FlipNone);
+						else if (degree == 270)
+							drawimg.RotateFlip(RotateFlipType.Rotate270FlipNone);
+
+						if (drawbox.Image == null)
+						{
+							drawbox.Image = drawimg;
+							instructions.Text = "[" + itemView.Items[index].SubItems[1].Text + "-" + itemView.Items[index].SubItems[2].Text + "] " + Lang.label1 + "  " + itemView.Items[index].SubItems[0].Text;
+							Current.pageNumber = pageNumber;
+							setDrawboxPosition(degree);
+						}
+					}
+					else
+					{
+						return false;
 					}
 				}
-				else
-				{
-					return false;
-				}
-				itemView.EndUpdate();
 			}
 			catch (Exception ex)
 			{
@@ -448,6 +451,7 @@ namespace CyneLor
 			cs = new CacheStruct();
 			cs.caches = (SortedList<int, Image>)itemView.Items[index].SubItems[0].Tag;
 			cs.index = index;
+			cs.documentID = documentID;
 			cs.pageNumber = pageNumber;
 			for (int i = 0; i <= 0; i++)
 			{
@@ -752,11 +756,17 @@ namespace CyneLor
 				// This runs off the UI thread. A failed render is swallowed and the struct is
 				// still returned, so the page stays missing from the cache and the timer asks for
 				// it again.
-				if (!cs.caches.ContainsKey(cs.pageNumber))
+				// The library and the row's cache are shared with the UI thread, so the check, the
+				// render of the row's own document and the add run under the library's lock.
+				lock (DPL.library)
 				{
-					drawimg = renderer.RenderPage(cs.pageNumber, DPI);
+					if (!cs.caches.ContainsKey(cs.pageNumber))
+					{
+						DPL.library.SelectDocument(cs.documentID);
+						drawimg = renderer.RenderPage(cs.pageNumber, DPI);
 
-					cs.caches.Add(cs.pageNumber, drawimg);
+						cs.caches.Add(cs.pageNumber, drawimg);
+					}
 				}
 				e.Result = cs;
 			}
@@ -775,28 +785,31 @@ namespace CyneLor
 			itemView.BeginUpdate();
 			try
 			{
-				if (cs.caches.Count == 0 || (cs.caches.Count != 0 && !cs.caches.ContainsKey(cs.pageNumber)))
-					itemView.Items[cs.index].SubItems[0].Tag = caches;
-
-				// The worker finished on another thread. The image is drawn only if the user is
-				// still on the same row and page and nothing was drawn meanwhile. The degree is
-				// read from the row now, so a rotation made during rendering is still applied.
-				if (drawbox.Image == null && Current.index == cs.index && Current.pageNumber == cs.pageNumber)
+				lock (DPL.library)
 				{
-					Image drawimg = (Image)caches[cs.pageNumber].Clone();
-					drawimg.RotateFlip(RotateFlipType.RotateNoneFlipNone);
-					int degree = int.Parse(itemView.Items[cs.index].SubItems[3].Text);
-					if (degree == 90)
-						drawimg.RotateFlip(RotateFlipType.Rotate90FlipNone);
-					else if (degree == 180)
-						drawimg.RotateFlip(RotateFlipType.Rotate180FlipNone);
-					else if (degree == 270)
-						drawimg.RotateFlip(RotateFlipType.Rotate270FlipNone);
+					if (cs.caches.Count == 0 || (cs.caches.Count != 0 && !cs.caches.ContainsKey(cs.pageNumber)))
+						itemView.Items[cs.index].SubItems[0].Tag = caches;
 
-					drawbox.Image = drawimg;
-					instructions.Text = "[" + itemView.Items[cs.index].SubItems[1].Text + "-" + itemView.Items[cs.index].SubItems[2].Text + "] " + Lang.label1 + "  " + itemView.Items[cs.index].SubItems[0].Text;
-					Current.pageNumber = cs.pageNumber;
-					setDrawboxPosition(degree);
+					// The worker finished on another thread. The image is drawn only if the user is
+					// still on the same row and page and nothing was drawn meanwhile. The degree is
+					// read from the row now, so a rotation made during rendering is still applied.
+					if (drawbox.Image == null && Current.index == cs.index && Current.pageNumber == cs.pageNumber)
+					{
+						Image drawimg = (Image)caches[cs.pageNumber].Clone();
+						drawimg.RotateFlip(RotateFlipType.RotateNoneFlipNone);
+						int degree = int.Parse(itemView.Items[cs.index].SubItems[3].Text);
+						if (degree == 90)
+							drawimg.RotateFlip(RotateFlipType.Rotate90FlipNone);
+						else if (degree == 180)
+							drawimg.RotateFlip(RotateFlipType.Rotate180FlipNone);
+						else if (degree == 270)
+							drawimg.RotateFlip(RotateFlipType.Rotate270FlipNone);
+
+						drawbox.Image = drawimg;
+						instructions.Text = "[" + itemView.Items[cs.index].SubItems[1].Text + "-" + itemView.Items[cs.index].SubItems[2].Text + "] " + Lang.label1 + "  " + itemView.Items[cs.index].SubItems[0].Text;
+						Current.pageNumber = cs.pageNumber;
+						setDrawboxPosition(degree);
+					}
 				}
 			}
 			catch (Exception ex)
@@ -1389,7 +1402,7 @@ namespace CyneLor
 					if (!flag)
 						fileOP.ExpireDocuments(removeFullPath);
 				}
-				if (removeRow != 0)
+				if (removeRow != 0 && itemView.Items.Count != 0)
 				{
 					//upper limit
 					if (removeRow > itemView.Items.Count - 1)
@@ -1446,9 +1459,11 @@ namespace CyneLor
 		{
 			try
 			{
+				// Reset walks the rows to delete their temporary files, so it runs before they are
+				// cleared.
+				Reset();
 				itemView.Items.Clear();
 				drawbox.Visible = false;
-				Reset();
 			}
 			catch
 			{
@@ -1853,7 +1868,11 @@ namespace CyneLor
 			}
 
 			// ListView の Sort メソッドを呼び出して、リストを並び替えます
+			// Current.index follows the shown row to its new place.
+			ListViewItem currentItem = Current.index >= 0 ? itemView.Items[Current.index] : null;
 			itemView.Sort();
+			if (currentItem != null)
+				Current.index = currentItem.Index;
 		}
 		/// <summary>
 		/// テキストドラッグ中
