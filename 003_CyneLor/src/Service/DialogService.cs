@@ -55,7 +55,8 @@ namespace CyneLor.Service
                 resultableVM.RequestCloseWithResult += result =>
                 {
                     owner.IsEnabled = true;
-                    // The result is set first, so the Closed handler below does not replace it with None.
+                    // The result is set first, so the Closed handler below does not replace it
+                    // with None.
                     _tcs.TrySetResult(result);
                     _dialogWindow?.Close();
                 };
