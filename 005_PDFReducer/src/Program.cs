@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using NLog;
 
 namespace PDFReducer
@@ -23,14 +22,13 @@ namespace PDFReducer
             logger.Debug("\r\n<<<Start>>>");
             try
             {
-                string[] files = Environment.GetCommandLineArgs();
+                string[] argItems = Environment.GetCommandLineArgs();
                 string oldpath = "";
                 string version = string.Empty;
-                string[] argItems = files;
-                logger.Debug("files.Count:{0}", files.Count());
+                logger.Debug("files.Count:{0}", argItems.Length);
                 string userpassword = string.Empty;
                 string ownerpassword = string.Empty;
-                int types = 0;
+                int permissions = 0;
                 for (int i = 0; i < argItems.Length; i++)
                 {
                     logger.Debug("argItems:{1} i:{0}", i, (i > 0 && (argItems[i - 1] == "-u" || argItems[i - 1] == "-o")) ? "***" : argItems[i]);
@@ -91,7 +89,7 @@ namespace PDFReducer
 
                             if (argItems.Length > i && (argItems[i][0] != '-'))
                             {
-                                if (!int.TryParse(argItems[i], out types))
+                                if (!int.TryParse(argItems[i], out permissions))
                                 {
                                     Environment.Exit(-1);
                                 }
@@ -105,7 +103,7 @@ namespace PDFReducer
                             break;
                     }
                 }
-                if (iTextOperations.MergePDF(oldpath, userpassword, ownerpassword, types, version) != 0)
+                if (iTextOperations.MergePDF(oldpath, userpassword, ownerpassword, permissions, version) != 0)
                 {
                     Environment.Exit(-1);
                 }

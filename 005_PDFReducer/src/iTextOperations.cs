@@ -13,7 +13,7 @@ namespace PDFReducer
         private static string TEMPPATH = Path.GetTempPath();
         private static string TEMPFILE = "_temp.pdf";
 
-        public static int MergePDF(string newpath, string userpassword, string ownerpassword, int types, string version)
+        public static int MergePDF(string newpath, string userpassword, string ownerpassword, int permissions, string version)
         {
             PdfWriter writer = null;
             PdfReader reader = null;
@@ -60,7 +60,7 @@ namespace PDFReducer
                     }
                     if (ownerpassword == string.Empty)
                     {
-                        types = 3900;
+                        permissions = 3900;
                         ownerpass = userpass;
                     }
                     else
@@ -70,7 +70,7 @@ namespace PDFReducer
                         ownerpass = Encoding.Default.GetBytes(ownerpassword);
                     }
                     logger.Debug("Set security");
-                    writerProperties.SetStandardEncryption(userpass, ownerpass, types, EncryptionConstants.ENCRYPTION_AES_256);
+                    writerProperties.SetStandardEncryption(userpass, ownerpass, permissions, EncryptionConstants.ENCRYPTION_AES_256);
                     
                     writerProperties.SetPdfVersion(v);
                     writer = new PdfWriter(newpath, writerProperties).SetSmartMode(true);
