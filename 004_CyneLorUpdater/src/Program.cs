@@ -43,7 +43,7 @@ namespace CyneLorUpdater
             }
 
             bool isUpdate = false;
-            bool isDeveloping = false;
+            bool isMajorVersionUp = false;
 
             //ダウンロードパスの作成
             string dlPath = Path.GetTempPath();
@@ -135,7 +135,7 @@ namespace CyneLorUpdater
                             }
                             else if (myFileVersionInfo.FileMajorPart < int.Parse(a[0]))
                             {
-                                isDeveloping = true;
+                                isMajorVersionUp = true;
                             }
                         }
 
@@ -143,7 +143,7 @@ namespace CyneLorUpdater
                 }
 
                 // Exit codes reported to the tool: 2 means the user accepted the update, 3 means
-                // the user accepted from the isDeveloping branch, and 1 covers every other
+                // the user accepted from the isMajorVersionUp branch, and 1 covers every other
                 // outcome, including errors.
                 if (isUpdate)
                 {
@@ -154,7 +154,7 @@ namespace CyneLorUpdater
                     }
                     return 1;
                 }
-                else if (isDeveloping)
+                else if (isMajorVersionUp)
                 {
                     if (System.Windows.Forms.DialogResult.Yes ==
                         MessageBox.Show(Lang.msg03_1 + v + Lang.msg04, Lang.title02, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
