@@ -115,12 +115,11 @@ namespace CyneLor.Behavior
             {
                 try
                 {
-                    var dataItem = item;
-                    var isSelectedProp = dataItem.GetType().GetProperty("IsSelected", BindingFlags.Public | BindingFlags.Instance);
+                    var isSelectedProp = item.GetType().GetProperty("IsSelected", BindingFlags.Public | BindingFlags.Instance);
                     if (isSelectedProp != null && isSelectedProp.CanWrite)
                     {
-                        var shouldBeSelected = AssociatedObject.SelectedItems.Contains(dataItem);
-                        isSelectedProp.SetValue(dataItem, shouldBeSelected);
+                        var shouldBeSelected = AssociatedObject.SelectedItems.Contains(item);
+                        isSelectedProp.SetValue(item, shouldBeSelected);
                     }
                 }
                 catch { }

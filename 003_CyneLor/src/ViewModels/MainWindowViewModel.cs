@@ -61,7 +61,7 @@ namespace CyneLor.ViewModels
         public bool listBoxSelectionChangedFlag = true;
 
         public DelegateCommand OpenButtonClick { get; }
-        public DelegateCommand MargeSaveButtonClick { get; }
+        public DelegateCommand MergeSaveButtonClick { get; }
         public DelegateCommand SplitSaveButtonClick { get; }
         public DelegateCommand PropertyButtonClick { get; }
         public DelegateCommand SecurityButtonClick { get; }
@@ -81,8 +81,8 @@ namespace CyneLor.ViewModels
         public DelegateCommand ReverseButtonClick { get; }
         public DelegateCommand BackPageStopButtonClick { get; }
         public DelegateCommand BackPageButtonClick { get; }
-        public DelegateCommand FowardPageStopButtonClick { get; }
-        public DelegateCommand FowardPageButtonClick { get; }
+        public DelegateCommand ForwardPageStopButtonClick { get; }
+        public DelegateCommand ForwardPageButtonClick { get; }
 
         public DelegateCommand<TextCompositionEventArgs> StartPreviewTextInput { get; }
         public DelegateCommand<TextCompositionEventArgs> EndPreviewTextInput { get; }
@@ -196,8 +196,8 @@ namespace CyneLor.ViewModels
         private string _TitleSub = Cmn.Resource?["TitleSub"]?.ToString() ?? string.Empty;
         public string TitleSub { get { return _TitleSub; } }
 
-        private string _FileExtention = @"All supported files |*.pdf;*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff|PDF file (*.pdf)|*.pdf|Image Files (*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff)|*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff";
-        public string FileExtention { get { return _FileExtention; } }
+        private string _FileExtension = @"All supported files |*.pdf;*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff|PDF file (*.pdf)|*.pdf|Image Files (*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff)|*.jpg;*.jpeg;*.png;*.bmp;*.gif;*.tiff";
+        public string FileExtension { get { return _FileExtension; } }
 
         private double _ViewerRotationAngle;
         public double ViewerRotationAngle
@@ -446,7 +446,7 @@ namespace CyneLor.ViewModels
             StatusForeground = Brushes.Black;
 
             OpenButtonClick = new DelegateCommand(() => OnOpen());
-            MargeSaveButtonClick = new DelegateCommand(() => OnClickSave());
+            MergeSaveButtonClick = new DelegateCommand(() => OnClickSave());
             SplitSaveButtonClick = new DelegateCommand(() => OnClickSplitSave());
             PropertyButtonClick = new DelegateCommand(() => OnDocumentProperty());
             SecurityButtonClick = new DelegateCommand(() => OnSecurity());
@@ -466,8 +466,8 @@ namespace CyneLor.ViewModels
             ReverseButtonClick = new DelegateCommand(() => OnReverse());
             BackPageStopButtonClick = new DelegateCommand(() => OnBackPageStop());
             BackPageButtonClick = new DelegateCommand(() => OnBackPage());
-            FowardPageStopButtonClick = new DelegateCommand(() => OnFowardPageStop());
-            FowardPageButtonClick = new DelegateCommand(() => OnFowardPage());
+            ForwardPageStopButtonClick = new DelegateCommand(() => OnForwardPageStop());
+            ForwardPageButtonClick = new DelegateCommand(() => OnForwardPage());
             ExpanderExpanded = new DelegateCommand(() => OnExpanderExpanded());
             PDFCanvasLoaded = new DelegateCommand(() => OnPDFCanvasLoaded());
             WindowClosing = new DelegateCommand(() => OnWindowClosing());
@@ -486,10 +486,8 @@ namespace CyneLor.ViewModels
             this.LicenseDialogViewModel = new LicenseDialogViewModel();
             this.AboutWindowViewModel = new AboutWindowViewModel();
             
-            SecurityModel SecurityModel = new SecurityModel();
-            SecurityModel SecurityModelValue = SecurityModel;
-            this.SecurityModel = SecurityModel;
-            this.SecurityDialogViewModel = new SecurityDialogViewModel(SecurityModelValue);
+            this.SecurityModel = new SecurityModel();
+            this.SecurityDialogViewModel = new SecurityDialogViewModel(this.SecurityModel);
         }
 
         public void OnWindowLoaded()
@@ -526,13 +524,13 @@ namespace CyneLor.ViewModels
                 else
                 {
                     // ウィンドウの初期サイズを設定
-                    double left = SystemParameters.PrimaryScreenWidth;
-                    double top = SystemParameters.PrimaryScreenHeight;
-                    Left = (int)((left - (double)Width) / 2);
-                    Top = (int)((top - (double)Height) / 2);
+                    double screenWidth = SystemParameters.PrimaryScreenWidth;
+                    double screenHeight = SystemParameters.PrimaryScreenHeight;
+                    Left = (int)((screenWidth - Width) / 2);
+                    Top = (int)((screenHeight - Height) / 2);
                 }
                 // バージョン情報
-                System.Version? ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;;
+                System.Version? ver = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 if (ver == null)
                 {
                     ver = new System.Version(1, 0, 0, 0);
@@ -579,10 +577,8 @@ namespace CyneLor.ViewModels
                 LicenseDialogViewModel.LicenseLoad();
                 // The title depends on Li.la, which LicenseLoad sets just before.
                 Title = Li.la ? Cmn.Resource?["Title"]?.ToString() ?? string.Empty : Cmn.Resource?["TitleSub"]?.ToString() ?? string.Empty;
-                PropertyModel PropertyModel = new PropertyModel();
-                PropertyModel PropertyModelValue = PropertyModel;
-                this.PropertyModel = PropertyModel;
-                PropertyDialogViewModel = new PropertyDialogViewModel(PropertyModelValue);
+                this.PropertyModel = new PropertyModel();
+                PropertyDialogViewModel = new PropertyDialogViewModel(this.PropertyModel);
             }
             catch (Exception ex)
             {
@@ -673,7 +669,6 @@ namespace CyneLor.ViewModels
                     ItemToScroll = (ListModel)Enumerable.Last(SelectedItems);
                 }
                 FocusToList();
-                path = null;
             }
             catch (Exception e)
             {
@@ -1293,14 +1288,11 @@ namespace CyneLor.ViewModels
                 if (MainListModel.Count != 0)
                 {
                     logger.Debug("OnROnSorteverse");
-                    List<ListModel> orgMainListModel = new List<ListModel>();
-                    List<ListModel> reverseMainListModel = new List<ListModel>();
                     List<ListModel> sortMainListModel = new List<ListModel>();//ソート後の新しいリスト用
                                                                                 //逆順にする
                     for (int i = MainListModel.Count - 1; i >= 0; --i)
                     {
                         sortMainListModel.Add(MainListModel[i]);
-                        orgMainListModel.Add(MainListModel[i]);
                     }
                     if (sort_asc == true)
                     {
@@ -1408,7 +1400,7 @@ namespace CyneLor.ViewModels
         /// <summary>
         /// 次のページ
         /// </summary>
-        private void OnFowardPage()
+        private void OnForwardPage()
         {
             try
             {
@@ -1432,7 +1424,7 @@ namespace CyneLor.ViewModels
         /// <summary>
         /// 最後のページ
         /// </summary>
-        private void OnFowardPageStop()
+        private void OnForwardPageStop()
         {
             try
             {
@@ -1499,7 +1491,7 @@ namespace CyneLor.ViewModels
                     return;
                 }
                 
-                logger.Info("OnSendTo() file:{0}", files[0].ToString());
+                logger.Info("OnSendTo() file:{0}", files[0]);
                 bool result = await filefactory.OpenFiles(files.ToArray());
                 currentPageChangedFlag = false;
                 foreach (var ml in filefactory.MainList)
@@ -2031,8 +2023,6 @@ namespace CyneLor.ViewModels
         /// </summary>
         private void RotateOperation(RotateFlip flip)
         {
-            // The discard reads SelectedItem without using the value.
-            _ = SelectedItem;
             var selectedItems = SelectedItems;
 
             List<int> selectindexes = new List<int>();
