@@ -191,13 +191,13 @@ namespace CyneLor.ViewModels
 
             if (ver == Require.Error)
             {
-                var dlg = await MessageOK2DialogViewModel.OpenDialog(
+                await MessageOK2DialogViewModel.OpenDialog(
                     Cmn.Resource?["m_FailedUpdateCheck"]?.ToString()
                         ?? string.Empty);
             }
             else if (ver == Require.NoNeed)
             {
-                var dlg = await MessageOK2DialogViewModel.OpenDialog(
+                await MessageOK2DialogViewModel.OpenDialog(
                     Cmn.Resource?["m_UptoDate"]?.ToString()
                         ?? string.Empty);
             }

@@ -60,9 +60,7 @@ namespace CyneLor.ViewModels
             });
 
             Message = description;
-            var task = dialogService.ShowAsync(owner, view, this);
-
-            var result = await task;
+            var result = await dialogService.ShowAsync(owner, view, this);
 
             // Returns focus to the main window once the modal dialog has closed.
             owner.Activate();

@@ -26,10 +26,10 @@ namespace CyneLor.ViewModels
             set { SetProperty(ref _Message, value); }
         }
         /// <summary>
-        /// Starts as No so a reader of result before the dialog closes sees the negative answer.
+        /// Starts as No so a reader of Result before the dialog closes sees the negative answer.
         /// </summary>
         private DialogResult _Result = DialogResult.No;
-        public DialogResult result
+        public DialogResult Result
         {
             get { return _Result; }
             set { SetProperty(ref _Result, value); }
@@ -62,9 +62,9 @@ namespace CyneLor.ViewModels
                 return;
             });
 
-            // The awaited value overwrites result, so it reflects the last closed dialog.
-            result = await dialogService.ShowAsync(owner, view, this); ;
-            return result;
+            // The awaited value overwrites Result, so it reflects the last closed dialog.
+            Result = await dialogService.ShowAsync(owner, view, this);
+            return Result;
         }
         void OnYesButton()
         {

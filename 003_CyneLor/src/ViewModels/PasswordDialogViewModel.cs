@@ -100,7 +100,7 @@ namespace CyneLor.ViewModels
 
             // Result is updated only after the window closes; bindings see the default No until
             // then.
-            Result = await dialogService.ShowAsync(owner, view, this); ;
+            Result = await dialogService.ShowAsync(owner, view, this);
             return Result;
         }
     }

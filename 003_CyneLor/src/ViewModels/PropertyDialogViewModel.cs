@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 
@@ -19,9 +18,6 @@ namespace CyneLor.ViewModels
     /// </summary>
     public class PropertyDialogViewModel : CyneLor.Common.Core.BindableBase
     {
-        /// <summary>
-        /// Must implement INotifyPropertyChanged, or the cast in the constructor throws.
-        /// </summary>
         public PropertyModel PropertyModel;
 
         private IDialogService dialogService;
@@ -69,7 +65,7 @@ namespace CyneLor.ViewModels
             this.PropertyModel = PropertyModel;
             // Subscribes to the model's change notifications, since the forwarding setters here
             // raise none themselves.
-            SubscribeToModel((INotifyPropertyChanged)this.PropertyModel);
+            SubscribeToModel(this.PropertyModel);
             PreviewKeyDownCommand = new RelayCommand(OnCloseButtonClick);
             CloseButtonClick = new DelegateCommand(() =>
             {
@@ -98,7 +94,7 @@ namespace CyneLor.ViewModels
             // strings by Li.la, with empty as fallback.
             Application = Li.la ? (Cmn.Resource?["property_application_PRO"]?.ToString() ?? string.Empty) : (Cmn.Resource?["property_application_FREE"]?.ToString() ?? string.Empty);
 
-            var result = await dialogService.ShowAsync(owner, view, this);
+            await dialogService.ShowAsync(owner, view, this);
         }
 
         /// <summary>

@@ -185,7 +185,7 @@ namespace CyneLor.ViewModels
             {
                 if(SetProperty(ref _SelectedRasterFormat, value))
                 {
-                    OnRaterFormatChanged();
+                    OnRasterFormatChanged();
                 }
             }
         }
@@ -354,7 +354,7 @@ namespace CyneLor.ViewModels
             var content = new Views.SaveMergeDialog();
             content.DataContext = this;
             dialogService = new DialogService();
-            var owner = global::System.Windows.Application.Current.MainWindow;
+            var owner = Application.Current.MainWindow;
             // Closing through this action reports DialogResult.None. A completed save instead
             // raises RequestCloseWithResult.
             CloseAction = () =>
@@ -702,7 +702,7 @@ namespace CyneLor.ViewModels
         /// JPG quality settings apply only when the raster format is JPG. A null format leaves the
         /// current state unchanged.
         /// </summary>
-        void OnRaterFormatChanged()
+        void OnRasterFormatChanged()
         {
             if (SelectedRasterFormat is not null)
             {

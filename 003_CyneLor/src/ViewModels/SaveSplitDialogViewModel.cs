@@ -117,7 +117,7 @@ namespace CyneLor.ViewModels
         public DelegateCommand Loaded { get; }
         public DelegateCommand SplitSaveButtonClick { get; }
         public DelegateCommand CloseButtonClick { get; }
-        public DelegateCommand RefButtonClic { get; }
+        public DelegateCommand RefButtonClick { get; }
         public ICommand PreviewKeyDownCommand { get; }
 
 
@@ -134,7 +134,7 @@ namespace CyneLor.ViewModels
             Loaded = new DelegateCommand(OnLoaded);
             SplitSaveButtonClick = new DelegateCommand(OnSplitSaveButtonClick);
             CloseButtonClick = new DelegateCommand(OnCloseButtonClick);
-            RefButtonClic = new DelegateCommand(ReferenceSplitButton_Click);
+            RefButtonClick = new DelegateCommand(ReferenceSplitButton_Click);
             // Key presses are routed to the same close handler as the Close button.
             PreviewKeyDownCommand = new RelayCommand(OnCloseButtonClick, null);
         }

@@ -137,7 +137,7 @@ namespace CyneLor.ViewModels
         /// </summary>
         public async void OpenDialog()
         {
-            SecurityDialog settings = new();
+            SecurityDialog view = new();
             dialogService = new DialogService();
             Window owner = Application.Current.MainWindow;
 
@@ -145,7 +145,7 @@ namespace CyneLor.ViewModels
             // dialog's outcome lives only in the model.
             CloseAction = () => dialogService.Close(DialogResult.None);
 
-            await dialogService.ShowAsync(owner, settings, this);
+            await dialogService.ShowAsync(owner, view, this);
         }
 
         /// <summary>
