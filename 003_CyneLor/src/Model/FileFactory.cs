@@ -208,7 +208,7 @@ namespace CyneLor.Model
                 FileName = System.IO.Path.GetFileName(path),
                 FilePath = path,
                 StartPage = "1",
-                EndPage = (doc.Pages.Count()).ToString(),
+                EndPage = doc.Pages.Count.ToString(),
                 RotationPage = PageRotate.Normal,
                 Page = Cmn.Resource?["Page"]?.ToString() ?? string.Empty,
                 Index = MainList.Count,

@@ -34,7 +34,6 @@ namespace CyneLor.Model
 		{
 			try
 			{
-				var sw = DateTime.Now;
 				foreach (var item in list)
 				{
 					if (!File.Exists(item.FilePath))
@@ -154,8 +153,8 @@ namespace CyneLor.Model
 
 						tCnt++;
 						doneCnt += curCnt;
-						int totalPage = doneCnt * 100 / total;
-						progress.Report(totalPage);
+						int percent = doneCnt * 100 / total;
+						progress.Report(percent);
 					}
 				}
 				progress.Report(100);
@@ -178,9 +177,6 @@ namespace CyneLor.Model
 		/// <param name="jpgQuality"></param>
 		public void SaveAsImage(PdfPage page, string savePath, int dpi = 300, SaveFileTypeName saveType = SaveFileTypeName.JPG, int jpgQuality = 70)
 		{
-			var path = System.IO.Path.GetDirectoryName(savePath);
-			var name = System.IO.Path.GetFileNameWithoutExtension(savePath);
-
 			// PDF page sizes are in points at 72 per inch, so a 612-point wide page at 300 dpi
 			// renders 2550 pixels wide.
 			int width = (int)(page.Width * dpi / 72.0);
@@ -199,14 +195,6 @@ namespace CyneLor.Model
 
 				using (Image img = bmp.GetImage())
 				{
-					string ext;
-					switch (saveType)
-					{
-						case SaveFileTypeName.JPG: ext = "jpg"; break;
-						case SaveFileTypeName.PNG: ext = "png"; break;
-						case SaveFileTypeName.BMP: ext = "bmp"; break;
-						default: ext = "png"; break;
-					}
 					switch (saveType)
 					{
 						case SaveFileTypeName.JPG:
@@ -461,7 +449,6 @@ namespace CyneLor.Model
 						logger.Error("MergePDF() eachDoc or eachDoc.Pages is null. path: {0}", path);
 						return false;
 					}
-					int numP = eachDoc.Pages.Count;
 
 
 					int start = int.Parse(item.StartPage) - 1;
@@ -489,8 +476,7 @@ namespace CyneLor.Model
 							newDoc.Pages[dstCnt + i].Rotation = PlusFlips(item.RotationPage, rotationBackup[i]);
 						}
 
-						int destCnt = newDoc.Pages.Count;
-						int eachCnt = destCnt;
+						int eachCnt = newDoc.Pages.Count;
 
 						// 最後のページから逆順にスキャンしてリンクを修正
 						for (int i = ep; i >= sp; i--)

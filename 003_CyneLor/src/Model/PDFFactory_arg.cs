@@ -41,7 +41,7 @@ namespace CyneLor.Model
                     {
                         // Inserting at the current page count appends each whole file ("1-N") at
                         // the end, so the output keeps the order of the list.
-                        dest.Pages.ImportPages(src, $"{1}-{src.Pages.Count}", dest.Pages.Count);
+                        dest.Pages.ImportPages(src, $"1-{src.Pages.Count}", dest.Pages.Count);
                     }
                     catch (Exception ex)
                     {
@@ -95,8 +95,7 @@ namespace CyneLor.Model
 
 
                         //Output
-                        string Destnationfile = newfile;
-                        dest.Save(Destnationfile, SaveFlags.RemoveUnusedObjects | SaveFlags.NoIncremental, version);
+                        dest.Save(newfile, SaveFlags.RemoveUnusedObjects | SaveFlags.NoIncremental, version);
                     }
                 }
             }
