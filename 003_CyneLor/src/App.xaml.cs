@@ -59,7 +59,7 @@ namespace CyneLor
             string page_input = string.Empty;
             string output_file = string.Empty;
             // Used when -v is absent or its value is not an integer.
-            int verbose_level = 17;
+            int pdf_version = 17;
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -161,7 +161,7 @@ namespace CyneLor
                                 // message.
                                 if (int.TryParse(args[i], out v))
                                 {
-                                    verbose_level = v;
+                                    pdf_version = v;
                                 }
                             }
                             break;
@@ -218,7 +218,7 @@ namespace CyneLor
             if (marge_input.Count != 0)
             {
                 // An empty string means success; anything else is the error text.
-                var mess=Model.PDFFactoryArg.MergePDF(output_file, marge_input, verbose_level);
+                var mess=Model.PDFFactoryArg.MergePDF(output_file, marge_input, pdf_version);
                 if(mess!= string.Empty)
                 {
                     WriteConsole("エラー：" + mess);
@@ -228,7 +228,7 @@ namespace CyneLor
             }
             else if (devide_input != string.Empty)
             {
-                var mess=Model.PDFFactoryArg.DevidePDF(output_file, devide_input,page_input, verbose_level);
+                var mess=Model.PDFFactoryArg.DevidePDF(output_file, devide_input,page_input, pdf_version);
                 if(mess != string.Empty)
                 {
                     WriteConsole("エラー：" + mess);
