@@ -12,14 +12,14 @@ namespace CyneLor.Command
         public Action<object> ExecuteHandler;
         public Func<object, bool> CanExecuteHandler;
 
-        private LicenseWindowViewModel mainWindowViewModel;
+        private LicenseWindowViewModel licenseWindowViewModel;
 
         public event EventHandler CanExecuteChanged;
 
         //コンストラクタ
         public ActiveLicenseWindowCommand(LicenseWindowViewModel vm)
         {
-            mainWindowViewModel = vm;
+            licenseWindowViewModel = vm;
         }
 
         public bool CanExecute(object parameter)
@@ -36,7 +36,7 @@ namespace CyneLor.Command
             }
 
             // This runs even when no ExecuteHandler is set.
-            this.mainWindowViewModel.OnClick_ActivateButton();
+            this.licenseWindowViewModel.OnClick_ActivateButton();
         }
 
         public void RaiseCanExecuteChanged()

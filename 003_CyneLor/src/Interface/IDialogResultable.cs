@@ -6,8 +6,8 @@ namespace CyneLor.Interface
     /// Implemented by a dialog view model that raises the event to ask its host to close with a
     /// result; null means no result.
     /// </summary>
-    public interface IDialogResultable<DialogResult>
+    public interface IDialogResultable<TResult>
     {
-        event Action<DialogResult?>? RequestCloseWithResult;
+        event Action<TResult?>? RequestCloseWithResult;
     }
 }
